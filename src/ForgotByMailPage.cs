@@ -1,0 +1,69 @@
+using System;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+
+namespace AppAviationForm
+{
+    public partial class ForgotByMailPage : ContentPage
+    {
+        public ForgotByMailPage()
+        {
+            InitializeComponent();
+
+        }
+
+        void ButtonSendPassToEmail_Clicked(object sender, EventArgs e)
+        {
+            Email1.IsEnabled = false;
+
+            Loading.IsVisible = true;
+            Loading.IsEnabled = true;
+            Loading.IsRunning = true;
+            IsBusy = true;
+
+            SendPassToEmailAsync(Email1.Text);
+
+        }
+
+        /// <summary>
+        /// Waits for the server's reply before returning, so the alert appears only after it.
+        /// </summary>
+        public void SendPassToEmailAsync(string Email)
+        {
+            // Throws KeyNotFoundException if TargetUrl was never stored in Properties.
+            string TargetUrl = Application.Current.Properties["TargetUrl"].ToString();
+
+            // Escaping keeps characters such as + or @ intact in the query; a null email is sent
+            // as empty.
+            var request = new HttpRequestMessage(HttpMethod.Post, "http://" + TargetUrl + "/api/ResetPassword?Email=" + Uri.EscapeDataString(Email ?? ""));
+
+            var httpClient = new HttpClient();
+
+            var myTask = httpClient.SendAsync(request);
+
+            var response = myTask.Result;
+
+            if (response.ReasonPhrase == "OK")
+            {
+                // Both branches re-enable the field and hide the spinner before alerting.
+                Email1.IsEnabled = true;
+                Loading.IsVisible = false;
+                Loading.IsEnabled = false;
+                Loading.IsRunning = false;
+
+                DisplayAlert("تغییر رمز", "رمز عبور جدید به ایمیل ثبت شده ارسال شد .", "بستن");
+            }
+            else
+            {
+                Email1.IsEnabled = true;
+                Loading.IsVisible = false;
+                Loading.IsEnabled = false;
+                Loading.IsRunning = false;
+
+                DisplayAlert("خطا", "خطا", "بستن");
+            }
+        }
+    }
+}

@@ -1,0 +1,155 @@
+using AppAviationForm.Models;
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ZXing.Mobile;
+using Plugin.Permissions.Abstractions;
+using Plugin.Permissions;
+
+namespace AppAviationForm
+{
+    public partial class FullScreenScanning : ZXing.Net.Mobile.Forms.ZXingScannerPage
+    {
+        public FullScreenScanning()
+        {
+
+            InitializeComponent();
+        }
+
+        async void PermisionCamCheck()
+        {
+            var cameraStatus = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Camera);
+            if (cameraStatus != PermissionStatus.Granted)
+            {
+
+                var results = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Camera);
+                cameraStatus = results[Permission.Camera];
+
+                IsScanning = true;
+
+            }
+            else
+            {
+                IsScanning = false;
+            }
+        }
+        public void Handle_OnScanResult(ZXing.Result result)
+        {
+            string ReadBarCode = result.Text;
+            if (ReadBarCode.Length>2)
+            {
+                String Fb = ReadBarCode.Substring(0, 2);
+                if ((Fb == "U_")&&(App.U_BarCode==""))
+                {
+                    App.U_BarCode = ReadBarCode.Replace("U_", "");
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert("بارکد کاربر", ReadBarCode, "OK");
+                    });
+                    CheckStartServer();
+                }
+                if ((Fb == "T_") && (App.T_BarCode == ""))
+                {
+                    App.T_BarCode = ReadBarCode.Replace("T_", "");
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert("بارکد وظیفه", ReadBarCode, "OK");
+                    });
+                    CheckStartServer();
+                }
+            }
+        }
+        public void CheckStartServer()
+        {
+            if ((App.T_BarCode != "") && (App.U_BarCode != ""))
+            {
+                int startIndex = 0;
+                int k = 0;
+                foreach (char c in App.T_BarCode)
+                {
+                    if (int.Parse(c.ToString()) > 0)
+                    {
+                        startIndex = k;
+                        break;
+                    }
+                    k++;
+                }
+
+                int startIndex2 = 0;
+                int k2 = 0;
+                foreach (char c in App.U_BarCode)
+                {
+                    if (int.Parse(c.ToString()) > 0)
+                    {
+                        startIndex2 = k2;
+                        break;
+                    }
+                    k2++;
+                }
+
+
+                String FT_BarCode = App.T_BarCode.Substring(startIndex, App.T_BarCode.Length - startIndex);
+                String FU_BarCode = App.U_BarCode.Substring(startIndex2, App.U_BarCode.Length - startIndex2);
+                String ReadBarCode = PostUserTask(App.UserName, FT_BarCode, FU_BarCode);
+
+                System.String Restxt = "";
+                if (ReadBarCode != null && ReadBarCode.Contains("Start"))
+                {
+                    Restxt = "فعالیت شروع شد";
+                }
+                if (ReadBarCode != null && ReadBarCode.Contains("End"))
+                {
+                    Restxt = "فعالیت پایان یافت";
+                }
+                App.U_BarCode = "";
+                App.T_BarCode = "";
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await DisplayAlert("نتیجه ثبت", Restxt, "OK");
+                });
+            }
+        }
+
+        public String PostUserTask(System.String UserName, System.String T_BarCode, System.String U_BarCode)
+        {
+            
+                var client = new HttpClient(); ;
+                try
+                {
+                    var parameters = "?UserName=" + Uri.EscapeDataString(UserName ?? "") + "&T_BarCode=" + Uri.EscapeDataString(T_BarCode ?? "") + "&U_BarCode=" + Uri.EscapeDataString(U_BarCode ?? "");
+                    var Url = "http://" + App.TargetUrl + "/api/SubmitUserTask" + parameters;
+                    HttpResponseMessage response = client.PostAsync((Url), null).Result;
+                    string strJson = response.Content.ReadAsStringAsync().Result;
+
+                    return strJson.ToString();
+
+                }
+                catch (Exception ex)
+                {
+                    System.String strerror = ex.Message;
+
+                    return null;
+                }
+            
+        }
+
+
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            IsScanning = false;
+        }
+
+    }
+
+
+
+}

@@ -1,0 +1,50 @@
+using Newtonsoft.Json;
+using Plugin.DeviceInfo;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Pages.CommonList
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SamplesListItem : ContentView
+    {
+        public SamplesListItem()
+        {
+            InitializeComponent();
+
+            int? Semat_PerssonID;
+            Semat_PerssonID = null;
+
+            Semat_PerssonID = Convert.ToInt32(Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+
+            var targeturl = Application.Current.Properties["TargetUrl"].ToString();
+
+            HttpClient httpClient = new HttpClient();
+
+            try
+            {
+                targeturl = Application.Current.Properties["TargetUrl"].ToString();
+                var url11 = "http://" + targeturl + "/api/KTBLJson?Semat_PerssonID=" + Semat_PerssonID;
+
+                var userJson = httpClient.GetStringAsync(url11);
+                string response = userJson.Result.ToString();
+                var items1 = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(response);
+
+                foreach (TBLSematVM item in items1)
+                {
+                    item.IconText = "http://" + targeturl + "/Images/fontawesome/" + item.IconText;
+                }
+
+                List_IN.ItemsSource = items1;
+            }
+            catch (Exception ex)
+            {
+                var strMessage = ex.Message;
+            }
+           
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using AppAviationForm.Models;
+using Newtonsoft.Json;
+using Rg.Plugins.Popup.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Pages.CommonList
+{
+    public partial class SamplesListItem_OU : ContentView
+    {
+        public SamplesListItem_OU()
+        {
+            InitializeComponent();
+
+
+            flowListView2.FlowItemTapped += async (sender, e) =>
+            {
+                var tappedItem = e.Item as TBLSematVM;
+                var TBLSematID = tappedItem.TBLSematID;
+                var Semat_PerssonID = tappedItem.Semat_PerssonID;
+
+                if (TBLSematID > 0)
+
+                    await Navigation.PushAsync(new MainTBL(TBLSematID, Convert.ToInt32(Semat_PerssonID)));
+            };
+
+
+            int? _currentSemat_PerssonID;
+            _currentSemat_PerssonID = null;
+            _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+            var TargetUrl = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+
+            HttpClient client = new HttpClient();
+
+            try
+            {
+                var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+                var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=Message";
+                var previous_response = client.GetStringAsync(uri);
+                var json = previous_response.Result.ToString();
+                var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+
+                foreach (var item in TBLSemats)
+                {
+                    item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                }
+
+                flowListView2.FlowItemsSource = TBLSemats.ToList();
+
+            }
+            catch (Exception ex)
+            {
+                var ss = ex.Message;
+            }
+
+
+
+        }
+
+        async void OnItemTapped_OU(object sender, ItemTappedEventArgs e)
+        {
+            var item = (TBLSematVM)e.Item;
+            var TBLSematID = item.TBLSematID;
+            var Semat_PerssonID = item.Semat_PerssonID;
+
+            if (item != null)
+                await Navigation.PushAsync(new MainTBL(TBLSematID, Convert.ToInt32(Semat_PerssonID)));
+        }
+    }
+}

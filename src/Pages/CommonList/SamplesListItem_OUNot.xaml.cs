@@ -1,0 +1,61 @@
+using AppAviationForm.Models;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Pages.CommonList
+{
+    public partial class SamplesListItem_OUNot : ContentView
+    {
+        public SamplesListItem_OUNot()
+        {
+            InitializeComponent();
+
+
+            int? _currentSemat_PerssonID;
+            _currentSemat_PerssonID = null;
+            _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+            var TargetUrl = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+
+            HttpClient client = new HttpClient();
+
+            try
+            {
+                var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+
+                var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&IconText=OU_Not";
+                var previous_response = client.GetStringAsync(uri);
+                var json = previous_response.Result.ToString();
+                var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+
+                foreach (var item in TBLSemats)
+                {
+                    item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                }
+
+                ListContent.ItemsSource = TBLSemats;
+
+            }
+            catch (Exception ex)
+            {
+                var ss = ex.Message;
+            }
+
+
+
+        }
+
+        async void OnItemTapped_OUNot(object sender, ItemTappedEventArgs e)
+        {
+            var item = (TBLSematVM)e.Item;
+            var TBLSematID = item.TBLSematID;
+            var Semat_PerssonID = item.Semat_PerssonID;
+
+            if (item != null)
+                await Navigation.PushAsync(new MainTBL(TBLSematID, Convert.ToInt32(Semat_PerssonID)));
+        }
+    }
+}

@@ -1,0 +1,179 @@
+using DLToolkit.Forms.Controls;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using AppAviationForm.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Pages.FMessage
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Semat_PerssonPage : ContentPage
+    {
+        GeneralCode GeneralCode = new GeneralCode();
+        List<Semat_Persson> product;
+        bool IsLoadingInfinite = false;
+        int cntpage = 1;
+        Boolean? IsService1 = null;
+        StackLayout _PropArea;
+        public Semat_PerssonPage(Boolean? IsService)
+        {
+            InitializeComponent();
+            IsService1= IsService;
+
+            flowListView1.FlowItemTapped += async (s, e) =>
+            {
+                var item = e.Item as Semat_Persson;
+                {
+                    var idStr = item.Semat_PerssonID;
+                }
+            };
+
+            SearchGoodCategory.TextChanged += async (sender, args) =>
+            {
+                var name = args.NewTextValue;
+                // Doubling each single quote keeps the typed text inside the quoted filter
+                // literal, so O'Neil is sent as O''Neil. A cleared box gives a null name, which
+                // joins as an empty string.
+                var safeName = name?.Replace("'", "''");
+                Loading.IsVisible = true;
+                Loading.IsRunning = true;
+                Loading.IsEnabled = true;
+                // Search always covers only categories whose IsService is null, at any level.
+                var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter=IsService eq null and substringof('" + safeName + "', FullName)");
+                try
+                {
+                    product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                    // Clearing the source first makes the list rebind even when the new list holds
+                    // the same items.
+                    flowListView1.FlowItemsSource = null;
+                    SearchGoodCategoryCount.Text = product.Count().ToString();
+                    flowListView1.FlowItemsSource = product.ToList();
+                    Loading.IsVisible = false;
+                    Loading.IsRunning = false;
+                    Loading.IsEnabled = false;
+                }
+                catch (Exception e)
+                {
+                    Loading.IsVisible = false;
+                    Loading.IsRunning = false;
+                    Loading.IsEnabled = false;
+                    var ddd = e.ToString();
+                }
+            };
+
+            flowListView1.FlowLoadingCommand = new Command(async arg =>
+            {
+                await LoadMoreAsync();
+                flowListView1.FlowItemsSource = product;
+            });
+        }
+         /// <summary>
+         /// Runs each time the page appears, so the top level is reloaded and replaces any search
+         /// or child list.
+         /// </summary>
+         protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            LoadData(1, IsService1);
+            SearchGoodCategory.Focus();
+        }
+        
+        public async void LoadData(int CatLevel, Boolean? IsService)
+        {
+            Loading.IsVisible = true;
+            Loading.IsRunning = true;
+            Loading.IsEnabled = true;
+            String FilterSTR="";
+            // Only true selects service categories; both false and null take the goods filter.
+            if (IsService == true)
+            {
+                FilterSTR = "?$filter=IsService ne null and CatLevel eq " + CatLevel;
+            }
+            else
+            {
+                FilterSTR = "?$filter=IsService eq null and CatLevel eq " + CatLevel;
+            }
+
+            var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", FilterSTR);
+            try
+            {
+                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                // ToList hands the view its own list, so later changes to product do not alter
+                // what is shown.
+                flowListView1.FlowItemsSource = product.ToList();
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+            }
+            catch (Exception e)
+            {
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+                var ddd = e.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Shows the direct children of one category and returns how many there are.
+        /// </summary>
+        public async Task<int> LoadDataParent(int Parent_id)
+        {
+            Loading.IsVisible = true;
+            Loading.IsRunning = true;
+            Loading.IsEnabled = true;
+            var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter= Parent_id eq " + Parent_id);
+            try
+            {
+                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                flowListView1.FlowItemsSource = product.ToList();
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+                // Returns the number of children, or 0 when the call fails, so an empty category
+                // and a failed fetch look the same.
+                return product.Count();
+            }
+            catch (Exception e)
+            {
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+                var ddd = e.ToString();
+                return 0;
+            }
+        }
+        protected virtual async Task LoadMoreAsync()
+        {
+            var oldTotal = product.Count();
+            // cntpage starts at 1, so the first scroll asks for page 2, with 50 items per page.
+            cntpage = cntpage + 1;
+            var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
+            try
+            {
+                // The fetched page replaces product rather than adding to it, and the command
+                // handler then binds product itself.
+                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                flowListView1.FlowItemsSource = product.ToList();
+            }
+            catch (Exception e)
+            {
+                var ddd = e.ToString();
+            }
+            // Reset after success or failure alike, so the list can start another infinite load.
+            flowListView1.FlowIsLoadingInfinite = false;
+        }
+        void NewOnly_Clicked(object sender, EventArgs e)
+        {
+        }
+
+        async void Infinite_Clicked(object sender, EventArgs e)
+        {
+        }
+    }
+}

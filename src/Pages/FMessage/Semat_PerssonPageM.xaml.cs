@@ -1,0 +1,207 @@
+using AppAviationForm.Controls;
+using Newtonsoft.Json;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Pages.FMessage
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Semat_PerssonPageM : PopupPage
+    {
+        GeneralCode GeneralCode = new GeneralCode();    
+
+        public int cntpage = 0;
+
+        List<Semat_PerssonVM> product;
+
+        string From1 = "";
+        public Semat_PerssonPageM(string From)
+        {
+            From1 = From;
+            InitializeComponent();
+
+            if (From1 == "SendTo")
+            {
+                SLCList.Text = App.SendTo;
+            }
+            if (From1 == "SendTo_CC")
+            {
+                SLCList.Text = App.SendTo_CC;
+            }
+
+            this.flowListView1.FlowItemTapped += async (sender, e) =>
+            {
+                var item = (Semat_PerssonVM)e.Item;
+
+                if (From1 == "SendTo")
+                {
+                    if (App.SendToID == "")
+                    {
+                        App.SendToID = ";";
+                    }
+                    if (App.SendTo == "")
+                    {
+                        App.SendTo = ";";
+                    }
+
+                    if (App.SendToID.IndexOf(";" + item.Semat_PerssonID.ToString() + ";") < 0)
+                    {
+                        App.SendToID = App.SendToID + item.Semat_PerssonID.ToString() + ";";
+                    }
+                    else
+                    {
+                        App.SendToID = App.SendToID.Replace(";" + item.Semat_PerssonID.ToString() + ";", ";");
+                    }
+
+                    if (App.SendTo.IndexOf(";" + item.SN_PN.ToString() + ";") < 0)
+                    {
+                        App.SendTo = App.SendTo + item.SN_PN + ";";
+                    }
+                    else
+                    {
+                        App.SendTo = App.SendTo.Replace(";" + item.SN_PN.ToString() + ";", ";");
+                    }
+                    SLCList.Text = App.SendTo;
+                }
+
+                if (From1 == "SendTo_CC")
+                {
+                    if (App.SendTo_CCID == "")
+                    {
+                        App.SendTo_CCID = ";";
+                    }
+                    if (App.SendTo_CC == "")
+                    {
+                        App.SendTo_CC = ";";
+                    }
+
+                    if (App.SendTo_CCID.IndexOf(";" + item.Semat_PerssonID.ToString() + ";") < 0)
+                    {
+                        App.SendTo_CCID = App.SendTo_CCID + item.Semat_PerssonID.ToString() + ";";
+                    }
+                    else
+                    {
+                        App.SendTo_CCID = App.SendTo_CCID.Replace(";" + item.Semat_PerssonID.ToString() + ";", ";");
+                    }
+
+                    if (App.SendTo_CC.IndexOf(";" + item.SN_PN.ToString() + ";") < 0)
+                    {
+                        App.SendTo_CC = App.SendTo_CC + item.SN_PN + ";";
+                    }
+                    else
+                    {
+                        App.SendTo_CC = App.SendTo_CC.Replace(";" + item.SN_PN.ToString() + ";", ";");
+                    }
+                    SLCList.Text = App.SendTo_CC;
+                }
+            };
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            LoadData(true, Convert.ToInt32(App.CompanyID));
+        }
+
+        public async void LoadData(bool IsINT,int CompanyID)
+        {
+            Loading.IsVisible = true;
+            Loading.IsRunning = true;
+            Loading.IsEnabled = true;
+            string FilterSTR = "";
+
+            FilterSTR = "?CompanyID=" + CompanyID.ToString();
+
+            var items = await GeneralCode.GetApiDataWithParamNumber("GetSemat_PerssonByCompany",FilterSTR);
+
+            try
+            {
+                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                foreach (var productitem in product)
+                {
+                    productitem.BackColor = "White";
+                    productitem.IsSelect = false;
+                }
+
+                flowListView1.FlowItemsSource = product.ToList();
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+            }
+            catch (Exception e1)
+            {
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+
+                var tmp1 = e1.ToString();
+            }
+        }
+
+        public async Task<int> LoadDataParent(int Parent_id)
+        {
+            Loading.IsVisible = true;
+            Loading.IsRunning = true;
+            Loading.IsEnabled = true;
+
+            var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter= Parent_id eq " + Parent_id);
+
+            try
+            {
+                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                flowListView1.FlowItemsSource = product.ToList();
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+
+                return product.Count();
+            }
+            catch (Exception e1)
+            {
+                Loading.IsVisible = false;
+                Loading.IsRunning = false;
+                Loading.IsEnabled = false;
+
+                var tmp1 = e1.ToString();
+
+                return 0;
+            }
+        }
+
+        protected virtual async Task LoadMoreAsync()
+        {
+            var oldTotal = product.Count();
+
+            cntpage++;
+            var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
+
+            try
+            {
+                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                flowListView1.FlowItemsSource = product.ToList();
+            }
+            catch (Exception e1)
+            {
+                var tmp1 = e1.ToString();
+            }
+            flowListView1.FlowIsLoadingInfinite = false;
+        }
+
+        private void NewOnly_Clicked(object sender, EventArgs e)
+        {
+           
+        }
+
+        private void SelectSend_Clicked(object sender, EventArgs e)
+        {
+            PopupNavigation.PopAsync();
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using AppAviationForm.Models.ViewModel;
+using Newtonsoft.Json;
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.Xaml;
+
+namespace AppAviationForm.Views.Pages.FMessage
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ViewMessage : ContentPage
+    {
+        int TBLSematID = 0;
+        int Semat_PerssonID = 0;
+        long? MessageID1 = 0;
+        long? MessageLoopID1 = 0;
+        String tmp4 = "";
+        public ViewMessage(long? MessageID, long? MessageLoopID, int TBLSematID1, int Semat_PerssonID1)
+        {
+            TBLSematID = TBLSematID1;
+            Semat_PerssonID = Semat_PerssonID1;
+            MessageID1 = MessageID;
+            MessageLoopID1 = MessageLoopID;
+            InitializeComponent();
+            aab(MessageID1, MessageLoopID1);
+        }
+
+        void webviewNavigating(object sender, WebNavigatingEventArgs e)
+        {
+        }
+        void webviewNavigated(object sender, WebNavigatedEventArgs e)
+        {
+        }
+  
+        public async Task<string> GetFoundations(long? MessageID , long? MessageLoopID , int TBLSematID , int Semat_PerssonID)
+        {
+            HttpClient client = new HttpClient();
+            try
+            {
+                string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
+                var FinalStr = "http://" + TargetIP + "/api/ViewMessageJson?MessageID="+MessageID+"&MessageLoopID=" + MessageLoopID;
+
+                string response = await client.GetStringAsync(FinalStr);
+
+                return response.ToString();
+            }
+            catch (Exception e1)
+            {
+                var tmp1 = e1.Message;
+                return null;
+            }
+        }
+
+        private async void ButtonErja_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new NewMessage());
+        }
+
+        private async void ButtonPasokh_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new NewMessage());
+
+        }
+
+        private void ButtonExit_Clicked(object sender, EventArgs e)
+        {
+
+
+
+        }
+
+        private void ButtonReturn_Clicked(object sender, EventArgs e)
+        {
+
+        }
+
+    
+     
+        private async void SubmitRespond_Clicked(object sender, EventArgs e)
+        {
+
+            await Navigation.PushModalAsync(new NewMessage());
+
+        }
+
+
+
+        private async void SubmitErja_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushModalAsync(new NewMessage());
+        }
+
+        protected override void OnAppearing()
+        {
+
+        }
+
+        private async void ShowAttach_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushModalAsync(new WebViewPage(tmp4));
+
+        }
+
+        private async void aab(long? MessageID1, long? MessageLoopID1)
+        {
+            string items = await GetFoundations(MessageID1,MessageLoopID1, TBLSematID, Semat_PerssonID);
+            try { 
+             
+                  var product = JsonConvert.DeserializeObject<MessageLoopVM>(items.ToString());
+
+                    this.BindingContext = new ViewMessageModel(product);
+
+
+                tmp4 = "http://" + App.TargetUrl + product.MessageAttachesSub.FirstOrDefault().FileContentURL.Replace(".docx", ".html");
+
+            }
+            catch (System.Exception e1)
+            {
+                var tmp1 = e1.ToString();
+
+            }
+        }
+
+
+
+
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using System.Net.Http;
+using AppAviationForm.Pages.FAccount;
+namespace AppAviationForm.Views
+{
+    public partial class SematIntList : ContentPage
+    {
+        public SematIntList(String UserName)
+        {
+            InitializeComponent();
+			listView2.ItemSelected += (sender, e) => {
+                Semat_PerssonVM SelectedSemat_Pesson = e.SelectedItem as Semat_PerssonVM;
+                Application.Current.MainPage = new NavigationPage(new KTBL());
+            };
+            GetFoundationsCall(UserName);
+        }
+        public async Task<string> GetFoundations(String UserName)
+        {
+            HttpClient client = new HttpClient();
+            try
+            {
+                var response =await client.GetStringAsync( "http://192.168.2.7/Admin/UserMobile/SematIntListDataJson?UserName=" +UserName);
+                return response.ToString();
+            }
+            catch (Exception e)
+            {
+                string s = e.Message;
+                return null;
+            }
+        }
+        void ButtonReturn_Clicked(object sender, System.EventArgs e)
+        {
+
+        }
+        void ButtonExit_Clicked(object sender, System.EventArgs e)
+        {
+            GetLogOffExtCall();
+        }
+        public async Task<string> GetLogOffExt()
+        {
+            HttpClient client = new HttpClient();
+            try
+            {
+                String TargetIP= Application.Current.Properties["TargetUrl"].ToString();
+                HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, "http://"+TargetIP+"/Account/LogOffExt");
+                HttpResponseMessage response = await client.SendAsync(request);
+                return response.ReasonPhrase.ToString();
+            }
+            catch (Exception e)
+            {
+                string s = e.Message;
+                return null;
+            }
+        }
+        async void GetFoundationsCall(String UserName1)
+        {
+            var items = await GetFoundations(UserName1);
+            try
+            {
+                IEnumerable<Semat_PerssonVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<Semat_PerssonVM>>(items.ToString());
+                listView2.ItemsSource = product.ToList();
+            }
+            catch (Exception ex)
+            {
+                String s = ex.ToString();
+            }
+        }
+        async void GetLogOffExtCall()
+        {
+            String res = await GetLogOffExt();
+            try
+            {
+                if (res == "OK")
+                {
+                    Application.Current.MainPage = new NavigationPage(new Login());
+                }
+            }
+            catch (Exception ex)
+            {
+                String s = ex.ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+
+using Xamarin.Forms;
+using XF.Material.Forms.Models;
+using XF.Material.Forms.Resources;
+using XF.Material.Forms.UI.Dialogs;
+using XF.Material.Forms.UI.Dialogs.Configurations;
+
+using AppAviationForm.Pages.FAccount;
+using XF.Material.Forms.Views;
+
+namespace AppAviationForm.Views
+{
+    public partial class SettingPage : ContentPage
+    {
+        bool IsChecked = false;
+        public SettingPage()
+        {
+            InitializeComponent();
+            TargetUrlSwitch.Toggled += (object sender, ToggledEventArgs e) =>
+            {
+                if (TargetUrl.Text == "192.168.2.7")
+                {
+                    TargetUrl.Text = "appserver.example";
+                    Application.Current.Properties["TargetUrl"] = "appserver.example";
+                    Application.Current.Properties["IsLogin"] = "0";
+                    Application.Current.MainPage = new MaterialNavigationPage(new Login());
+
+                }
+                else
+                {
+                    TargetUrl.Text = "192.168.2.7";
+                    Application.Current.Properties["TargetUrl"] = "192.168.2.7";
+                    Application.Current.Properties["IsLogin"] = "0";
+                    Application.Current.MainPage = new MaterialNavigationPage(new Login());
+                }
+            };
+        }
+
+        async void ClearCatch_Clicked(object sender, System.EventArgs e)
+        {
+            bool answer = await DisplayAlert("پاک کردن catch?", "آیا Catch پاک شود", "بله", "خیر");
+            if (answer)
+            {
+                Application.Current.Properties.Clear();
+            }
+        }
+
+    }
+}
