@@ -39,7 +39,7 @@ namespace AppAviationForm
         public static System.String U_BarCode = "";
         public static System.String T_BarCode = "";
 
-        MainPage mPage;
+        RootPage mPage;
         GeneralCode GeneralCode = new GeneralCode();
 
         public App()

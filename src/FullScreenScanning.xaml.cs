@@ -4,7 +4,6 @@ using System;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZXing.Mobile;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
 

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using AppAviationForm.ViewModels.Theme;
 using Xamarin.Forms.Xaml;
 using AppAviationForm.ViewModels.Social;
 

@@ -62,7 +62,7 @@ namespace AppAviationForm
         }
         public async void OnWalkthroughButtonTapped(object sender, EventArgs e)
 		{                       
-            await Navigation.PushAsync(new WalkthroughPage());
+            await Navigation.PushAsync(new FullScreenScanning());
         }
 
         public async void OnBrowseSamplesButtonTapped(object sender, EventArgs e)

@@ -1,10 +1,6 @@
 using System;
 
 using Xamarin.Forms;
-using XF.Material.Forms.Models;
-using XF.Material.Forms.Resources;
-using XF.Material.Forms.UI.Dialogs;
-using XF.Material.Forms.UI.Dialogs.Configurations;
 
 using AppAviationForm.Pages.FAccount;
 using XF.Material.Forms.Views;

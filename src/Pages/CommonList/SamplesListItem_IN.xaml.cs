@@ -1,6 +1,5 @@
 using AppAviationForm.Models;
 using Newtonsoft.Json;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -112,7 +112,7 @@ namespace AppAviationForm.Pages.FAccount
                 string TargetIP = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
                 Console.WriteLine("UpdateUserProfile");
                 string Url = App.TargetUrlH + "://" + TargetIP + "/api/UpdateUserProfile?UserName=" + UserName;
-                AspNetUser NewRec = new AspNetUser();
+                AspNetUsersVM NewRec = new AspNetUsersVM();
                 NewRec.UserName = UserName;
                 NewRec.LastName = LastName;
                 NewRec.FirstName = FirstName;

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace AppAviationForm
+{
+    public partial class ChatRightMessageItemTemplate : ContentView
+    {
+        public ChatRightMessageItemTemplate()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace AppAviationForm
+{
+    public class User
+    {
+        public string Name { get; set; }
+    }
+}
