@@ -83,6 +83,10 @@ namespace AppAviationForm
                 {
                     Application.Current.Properties["TargetUrl"] = TargetUrl;
                 }
+                else
+                {
+                    TargetUrl = Application.Current.Properties["TargetUrl"].ToString();
+                }
 
                 if (!Application.Current.Properties.ContainsKey("TargetUrlH"))
                 {

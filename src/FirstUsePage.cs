@@ -9,8 +9,9 @@ namespace AppAviationForm
         {
             InitializeComponent();
 
-            // Set as soon as the page is built, so leaving early still counts as seen.
-            Application.Current.Properties["FirstUse"] = false;
+            // Set as soon as the page is built, so leaving early still counts as seen; App reads
+            // this key at start.
+            Application.Current.Properties["IsFirstUse"] = false;
         }
     }
 }

@@ -24,9 +24,9 @@ namespace AppAviationForm.Controls
         }
 
         /// <summary>
-        /// Unlike the other methods, the host comes from App.TargetUrl, not the stored "TargetUrl"
-        /// property. ParamTXT is appended unchanged, so it must already carry its own "?" or "/"
-        /// and be encoded.
+        /// The host comes from App.TargetUrl, which App loads from the stored "TargetUrl" property.
+        /// ParamTXT is appended unchanged, so it must already carry its own "?" or "/" and be
+        /// encoded.
         /// </summary>
         public async Task<string> GetApiDataWithParamNumber(string ApiName, string ParamTXT)
         {
@@ -210,8 +210,7 @@ namespace AppAviationForm.Controls
 
         /// <summary>
         /// Paging shared by the methods below: page is 1-based. With page 3 and pageSize 10, skip
-        /// is 20 and top is 30. Top is page * pageSize, not pageSize, so later pages ask for more
-        /// rows than one page holds.
+        /// is 20 and top is 10, so each page asks for one page of rows.
         /// </summary>
         public async Task<string> GetTableDataNoSort(int page, string TableName, int? pageSize)
         {
@@ -220,7 +219,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -243,7 +242,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -268,7 +267,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -298,7 +297,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -334,7 +333,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -360,7 +359,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -397,7 +396,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try
@@ -433,7 +432,7 @@ namespace AppAviationForm.Controls
                 pageSize = App.pageSize;
 
             string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = (page * pageSize).ToString();
+            string p2 = pageSize.ToString();
             HttpClient client = new HttpClient();
 
             try

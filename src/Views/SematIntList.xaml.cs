@@ -14,6 +14,8 @@ namespace AppAviationForm.Views
             InitializeComponent();
 			listView2.ItemSelected += (sender, e) => {
                 Semat_PerssonVM SelectedSemat_Pesson = e.SelectedItem as Semat_PerssonVM;
+                Application.Current.Properties["SLCSemat_PerssonID"] = SelectedSemat_Pesson.Semat_PerssonID.ToString();
+                App.CompanyID = SelectedSemat_Pesson.CompanyID;
                 Application.Current.MainPage = new NavigationPage(new KTBL());
             };
             GetFoundationsCall(UserName);
@@ -23,7 +25,7 @@ namespace AppAviationForm.Views
             HttpClient client = new HttpClient();
             try
             {
-                var response =await client.GetStringAsync( "http://192.168.2.7/Admin/UserMobile/SematIntListDataJson?UserName=" +UserName);
+                var response =await client.GetStringAsync( "http://" + Application.Current.Properties["TargetUrl"] + "/Admin/UserMobile/SematIntListDataJson?UserName=" +UserName);
                 return response.ToString();
             }
             catch (Exception e)

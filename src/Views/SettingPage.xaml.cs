@@ -18,6 +18,7 @@ namespace AppAviationForm.Views
                 if (TargetUrl.Text == "192.168.2.7")
                 {
                     TargetUrl.Text = "appserver.example";
+                    App.TargetUrl = "appserver.example";
                     Application.Current.Properties["TargetUrl"] = "appserver.example";
                     Application.Current.Properties["IsLogin"] = "0";
                     Application.Current.MainPage = new MaterialNavigationPage(new Login());
@@ -26,6 +27,7 @@ namespace AppAviationForm.Views
                 else
                 {
                     TargetUrl.Text = "192.168.2.7";
+                    App.TargetUrl = "192.168.2.7";
                     Application.Current.Properties["TargetUrl"] = "192.168.2.7";
                     Application.Current.Properties["IsLogin"] = "0";
                     Application.Current.MainPage = new MaterialNavigationPage(new Login());

@@ -29,9 +29,10 @@ namespace AppAviationForm.Pages.FAccount
                 }
             }
         }
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             base.OnAppearing();
+            BindingContext = await StartLoadSomething(App.UserName);
         }
         public async void aaa(string UserName)
         {
@@ -83,9 +84,9 @@ namespace AppAviationForm.Pages.FAccount
                 return;
             }
             string sss = await SubmitUserProfile(UserName.Text, FirstName.Text, LastName.Text, NicName.Text);
-            // Only an empty response body counts as failure. Any other text, whatever it says,
-            // shows the success alert and returns to the root page.
-            if (sss != "")
+            // An empty response body, or "Error" when the request failed, counts as failure. Any
+            // other text shows the success alert and returns to the root page.
+            if (sss != "" && sss != "Error")
             {
                 await DisplayAlert("تائید", "پروفایل ثبت شد ", "OK");
                 await Navigation.PopToRootAsync();

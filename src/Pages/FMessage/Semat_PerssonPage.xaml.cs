@@ -156,9 +156,9 @@ namespace AppAviationForm.Pages.FMessage
             var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
             try
             {
-                // The fetched page replaces product rather than adding to it, and the command
+                // The fetched page is added after the oldTotal rows already shown, and the command
                 // handler then binds product itself.
-                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                product.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString()));
                 flowListView1.FlowItemsSource = product.ToList();
             }
             catch (Exception e)
