@@ -8,9 +8,3 @@ namespace XF.Material.Forms.Views
         public MaterialNavigationPage(Page root) : base(root) { }
     }
 }
-
-// The app has these usings but calls nothing in them.
-namespace XF.Material.Forms.Models { static class Unused { } }
-namespace XF.Material.Forms.Resources { static class Unused { } }
-namespace XF.Material.Forms.UI.Dialogs { static class Unused { } }
-namespace XF.Material.Forms.UI.Dialogs.Configurations { static class Unused { } }

@@ -39,6 +39,3 @@ namespace Rg.Plugins.Popup.Services
         }
     }
 }
-
-// The app has "using Rg.Plugins.Popup.Extensions;" but calls nothing in it.
-namespace Rg.Plugins.Popup.Extensions { static class Unused { } }

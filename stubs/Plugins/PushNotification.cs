@@ -7,25 +7,18 @@ namespace Plugin.FirebasePushNotification
 {
     public class FirebasePushNotificationTokenEventArgs : EventArgs
     {
-        public FirebasePushNotificationTokenEventArgs(string token) { Token = token; }
-        public string Token { get; }
+        public string Token { get; set; }
     }
 
     public class FirebasePushNotificationDataEventArgs : EventArgs
     {
-        public FirebasePushNotificationDataEventArgs(IDictionary<string, object> data) { Data = data; }
-        public IDictionary<string, object> Data { get; }
+        public IDictionary<string, object> Data { get; set; }
     }
 
     public class FirebasePushNotificationResponseEventArgs : EventArgs
     {
-        public FirebasePushNotificationResponseEventArgs(IDictionary<string, object> data, string identifier)
-        {
-            Data = data;
-            Identifier = identifier;
-        }
-        public IDictionary<string, object> Data { get; }
-        public string Identifier { get; }
+        public IDictionary<string, object> Data { get; set; }
+        public string Identifier { get; set; }
     }
 
     public delegate void FirebasePushNotificationTokenEventHandler(object source, FirebasePushNotificationTokenEventArgs e);
@@ -45,20 +38,20 @@ namespace Plugin.FirebasePushNotification
         public void IssueToken()
         {
             Token = Guid.NewGuid().ToString();
-            OnTokenRefresh?.Invoke(this, new FirebasePushNotificationTokenEventArgs(Token));
+            OnTokenRefresh?.Invoke(this, new FirebasePushNotificationTokenEventArgs { Token = Token });
         }
 
         public void Receive(IDictionary<string, object> data) =>
-            OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
+            OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs { Data = data });
 
         public void Open(IDictionary<string, object> data, string identifier = "") =>
-            OnNotificationOpened?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data, identifier));
+            OnNotificationOpened?.Invoke(this, new FirebasePushNotificationResponseEventArgs { Data = data, Identifier = identifier });
 
         public void Act(string identifier, IDictionary<string, object> data) =>
-            OnNotificationAction?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data, identifier));
+            OnNotificationAction?.Invoke(this, new FirebasePushNotificationResponseEventArgs { Data = data, Identifier = identifier });
 
         public void Delete(IDictionary<string, object> data) =>
-            OnNotificationDeleted?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
+            OnNotificationDeleted?.Invoke(this, new FirebasePushNotificationDataEventArgs { Data = data });
     }
 
     public static class CrossFirebasePushNotification

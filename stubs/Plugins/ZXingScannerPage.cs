@@ -25,6 +25,3 @@ namespace ZXing.Net.Mobile.Forms
         }
     }
 }
-
-// The app has "using ZXing.Mobile;" but calls nothing in it.
-namespace ZXing.Mobile { static class Unused { } }
