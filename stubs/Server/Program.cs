@@ -1,1 +1,242 @@
-class P{static void Main(){}}
+// Stand-in for the app's back-end web API (not available here): every endpoint the app calls, answered from
+// the in-memory Store of each created app, whatever the Host header says (proxy-form requests included).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Threading;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+
+namespace AppAviationForm.Server;
+
+public static class ServerApp
+{
+    static readonly JsonSerializerOptions J = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+    public static void Main(string[] args)
+    {
+        int i = Array.IndexOf(args, "--urls");
+        string url = i >= 0 && i + 1 < args.Length ? args[i + 1]
+            : args.Where(a => a.StartsWith("--urls=")).Select(a => a[7..]).FirstOrDefault()
+            ?? args.FirstOrDefault(a => a.StartsWith("http"))
+            ?? Environment.GetEnvironmentVariable("ASPNETCORE_URLS") ?? "http://127.0.0.1:5080";
+        var app = Create(url);
+        app.Start();
+        Console.WriteLine("Server listening on " + string.Join(", ", app.Urls));
+        app.WaitForShutdown();
+    }
+
+    public static WebApplication Create(string url)
+    {
+        var b = WebApplication.CreateSlimBuilder();
+        b.WebHost.UseUrls(url);
+        b.Logging.SetMinimumLevel(LogLevel.Warning);
+        b.Services.ConfigureHttpJsonOptions(o => { o.SerializerOptions.PropertyNamingPolicy = null; o.SerializerOptions.Encoder = J.Encoder; });
+        var app = b.Build();
+        var s = new Store();
+        var gate = new SemaphoreSlim(1);
+        app.Use(async (c, next) => { await gate.WaitAsync(); try { await next(); } finally { gate.Release(); } });
+        Map(app, s);
+        return app;
+    }
+
+    static string Q(HttpRequest r, string k) => r.Query[k].ToString();
+    static int? QI(HttpRequest r, string k) => int.TryParse(Q(r, k), out var v) ? v : null;
+    static IResult Json(object o, int code = 200) => Results.Json(o, J, statusCode: code);
+
+    static void Map(WebApplication app, Store s)
+    {
+        app.MapPost("/Account/LoginExt", async (HttpRequest r) =>
+        {
+            var f = await r.ReadFormAsync();
+            string name = f["UserName"], pass = f["Password"];
+            var u = s.User(name);
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(pass)) return Json(new { status = "نام کاربری و رمز عبور را وارد کنید" });
+            if (u == null || u.Password != pass) return Json(new { status = "نام کاربری یا رمز عبور اشتباه است" });
+            u.LoginDate = DateTime.Now;
+            return Json(new { status = "" });
+        });
+        app.MapPost("/Account/LogOffExt", () => Results.Ok());
+
+        app.MapPost("/api/UserLogs", (UserLog l) =>
+        {
+            l.UserLogID = s.Logs.Count + 1;
+            s.Logs.Add(l);
+            return Json(l, 201);
+        });
+        app.MapGet("/api/UserLogs", () => Json(s.Logs.ToList()));
+
+        app.MapPost("/api/ResetPassword", (HttpRequest r) =>
+        {
+            var u = s.Users.FirstOrDefault(x => x.Email.Equals(Q(r, "Email").Trim(), StringComparison.OrdinalIgnoreCase));
+            if (u == null) return Results.NotFound();
+            u.Password = s.Rnd.Next(100000, 1000000).ToString();
+            return Json(new { status = "", u.Email, NewPassword = u.Password });
+        });
+
+        app.MapGet("/api/AppMobilesByAppName", (HttpRequest r) => Q(r, "AppName").Equals("AUT", StringComparison.OrdinalIgnoreCase)
+            ? Json(new
+            {
+                id = 1, CreatedDate = s.T0.AddDays(-10), UpdatePDate = Store.PDate(s.T0.AddDays(-10)), s.AndroidVer,
+                AndroidMessage = "نسخه جدید برنامه آماده دریافت است", AndroidIsRequired = false, AndroidIsActive = true,
+                IOSVer = s.AndroidVer, IOSMessage = "نسخه جدید برنامه آماده دریافت است", IOSIsRequired = false, IOSIsActive = false,
+                IsActive = true, IsApprove = true, IsRequired = false, AppName = "AUT",
+            })
+            : Results.NotFound());
+
+        app.MapGet("/Admin/UserMobile/SematIntListDataJson", (HttpRequest r) =>
+            Json(s.Holders.Where(h => h.P.UserName != null && h.P.UserName.Equals(Q(r, "UserName"), StringComparison.OrdinalIgnoreCase)).Select(h => HolderRow(s, h)).ToList()));
+        app.MapGet("/api/GetSemat_PerssonByCompany", (HttpRequest r) =>
+            Json(QI(r, "CompanyID") == Store.CompanyID ? s.Holders.Select(h => HolderRow(s, h)).ToList() : new List<object>()));
+        app.MapGet("/api/GoodCategories", (HttpRequest r) =>
+        {
+            try { return Json(OData.Apply(s.Holders.Select(h => JsonSerializer.SerializeToElement(HolderRow(s, h), J)), r.Query)); }
+            catch (FormatException e) { return Results.BadRequest(new { Message = e.Message }); }
+        });
+        app.MapGet("/api/GoodCategories/{id:int}", (int id) => s.Holder(id) is Holder h ? Json(HolderRow(s, h)) : Results.NotFound());
+
+        app.MapGet("/api/KTBLJson", (HttpRequest r) =>
+        {
+            string t = Q(r, "TableName"), i = Q(r, "IconText");
+            return Json(s.Folders.Where(f => f.HolderId == QI(r, "Semat_PerssonID")
+                    && (t == "" || f.Table.Equals(t, StringComparison.OrdinalIgnoreCase)) && (i == "" || f.Icon.Equals(i, StringComparison.OrdinalIgnoreCase)))
+                .Select(f => new { TBLSematID = f.Id, Semat_PerssonID = f.HolderId, IconText = f.Icon, MSGTypeName = f.Name, TableName = f.Table }).ToList());
+        });
+
+        app.MapGet("/api/MainTBLJson", (HttpRequest r) =>
+        {
+            var f = s.Folders.FirstOrDefault(x => x.Id == QI(r, "TBLSematID"));
+            var hid = QI(r, "Semat_PerssonID");
+            if (f == null || hid != null && hid != f.HolderId) return Results.NotFound();
+            var search = Q(r, "SearchString").Trim();
+            int page = Math.Max(1, QI(r, "page") ?? 1);
+            var rows = f.Kind is 0 or 2
+                ? s.Loops.Where(l => l.HolderId == f.HolderId && l.Archive == (f.Kind == 2)).Select(l => (m: s.Msgs.First(m => m.Id == l.MsgId), l))
+                : s.Msgs.Where(m => m.Sender == f.HolderId && m.IsSend == (f.Kind == 1)).Select(m => (m, l: (Loop)null));
+            return Json(rows.Where(x => x.m.Subj.Contains(search, StringComparison.OrdinalIgnoreCase))
+                .OrderByDescending(x => x.l?.Created ?? x.m.Created).ThenByDescending(x => x.m.Id)
+                .Skip((page - 1) * 20).Take(20).Select(x => MessageRow(s, x.m, x.l, f, false)).ToList());
+        });
+
+        app.MapGet("/api/ViewMessageJson", (HttpRequest r) =>
+        {
+            var m = s.Msgs.FirstOrDefault(x => x.Id == QI(r, "MessageID"));
+            var lid = QI(r, "MessageLoopID");
+            var l = lid == null ? null : s.Loops.FirstOrDefault(x => x.Id == lid && x.MsgId == m?.Id);
+            if (m == null || lid != null && l == null) return Results.NotFound();
+            if (l != null) l.Read ??= DateTime.Now;
+            var f = l != null ? s.Folder(l.HolderId, l.Archive ? 2 : 0) : s.Folder(m.Sender, m.IsSend ? 1 : 3);
+            return Json(MessageRow(s, m, l, f, true));
+        });
+
+        foreach (var (p, names) in s.Lookups)
+            app.MapGet($"/api/{p}s", () => Json(names.Select((n, i) => new Dictionary<string, object>
+            {
+                [p + "ID"] = i + 1, [p + "Name"] = n, ["CreatedBy"] = "admin", ["CreatedDate"] = s.T0.AddDays(-30),
+            }).ToList()));
+
+        app.MapPost("/api/NewMessageMobile", (HttpRequest r) =>
+        {
+            var to = Q(r, "SendToID").Split(';', ',').Select(x => int.TryParse(x, out var v) ? s.Holder(v) : null).Where(h => h != null).Select(h => h.Id).ToList();
+            var from = s.Holder(QI(r, "Semat_PerssonID") ?? 0);
+            if (to.Count == 0) return Results.BadRequest(new { Message = "گیرنده‌ای انتخاب نشده است" });
+            if (from == null) return Results.BadRequest(new { Message = "فرستنده نامعتبر است" });
+            var m = s.Send(from.Id, to, Q(r, "Subj"), Q(r, "Body"), null, null, null, QI(r, "RespondTypeID") ?? 0, QI(r, "MessageINTEXTTypeID") ?? 1, Q(r, "SendTo") is var st && st != "" ? st : null);
+            return Json(new { MessageID = m.Id, m.SendTo, m.SendToID });
+        });
+
+        app.MapPost("/api/SubmitUserTask", (HttpRequest r) =>
+        {
+            string u = Q(r, "U_BarCode"), t = Q(r, "T_BarCode");
+            if (u == "") u = Q(r, "UserName");
+            if (u == "" || t == "") return Results.BadRequest("BarCode?");
+            var open = s.Tasks.FirstOrDefault(x => x.User == u && x.Task == t && x.End == null);
+            if (open != null)
+            {
+                open.End = DateTime.Now;
+                return Results.Text($"End #{open.Id} {u} {t} {Store.PDate(open.End)}");
+            }
+            var n = new UserTask { Id = s.Tasks.Count + 1, User = u, Task = t, Start = DateTime.Now };
+            s.Tasks.Add(n);
+            return Results.Text($"Start #{n.Id} {u} {t} {Store.PDate(n.Start)}");
+        });
+
+        app.MapGet("/api/AspNetUserSingle", (HttpRequest r) => s.User(Q(r, "UserName")) is User u ? Json(UserRow(u)) : Results.NotFound());
+        app.MapPost("/api/UpdateUserProfile", (HttpRequest r, ProfileIn p) =>
+        {
+            var u = s.User(Q(r, "UserName"));
+            if (u == null) return Results.NotFound();
+            u.P.FirstName = p.FirstName ?? u.P.FirstName;
+            u.P.Family = p.LastName ?? u.P.Family;
+            u.NicName = p.NicName ?? u.NicName;
+            return Json(UserRow(u));
+        });
+
+        app.MapMethods("/UploadFiles/Apps/{name}", new[] { "GET", "HEAD" }, (string name) =>
+            s.Files.TryGetValue(name, out var b) ? Results.File(b, name.EndsWith(".apk") ? "application/vnd.android.package-archive" : "application/x-rar-compressed", name) : Results.NotFound());
+        app.MapGet("/UploadFiles/MessageContent/{name}", (string name) =>
+        {
+            var a = s.Attaches.FirstOrDefault(x => x.Url.Replace(".docx", ".html").EndsWith("/" + name));
+            if (a == null) return Results.NotFound();
+            string t = WebUtility.HtmlEncode(a.Title);
+            return Results.Content($"<!DOCTYPE html><html dir=\"rtl\"><head><meta charset=\"utf-8\"><title>{t}</title></head><body><h1>{t}</h1><p>{WebUtility.HtmlEncode(a.Text)}</p></body></html>", "text/html; charset=utf-8");
+        });
+    }
+
+    public class ProfileIn { public string FirstName { get; set; } public string LastName { get; set; } public string NicName { get; set; } }
+
+    static object HolderRow(Store s, Holder h)
+    {
+        var u = s.User(h.P.UserName);
+        return new
+        {
+            id = h.Id, h.FullName, h.CatLevel, Parent_id = h.Parent, IsService = (bool?)null,
+            Semat_PerssonID = h.Id, h.SematID, h.P.PerssonID, IsActive = true, IsSelect = false, IsINT = true,
+            Store.CompanyID, Store.CompanyName, h.DepaID, h.DepaName, h.SematName, h.P.FirstName, h.P.Family, h.P.UserName, UserId = u?.UserID,
+            SN_PN = h.FullName, FolderCNT = s.Folders.Count(f => f.HolderId == h.Id), CreatedBy = "admin", CreatedDate = s.T0.AddDays(-30),
+            Semat = new { h.SematID, h.SematName, h.DepaID, Store.CompanyID, LVL = h.CatLevel, ParentID = s.Holder(h.Parent ?? 0)?.SematID },
+            Persson = new { h.P.PerssonID, h.P.UserName, h.P.FirstName, h.P.Family, Email = u?.Email, Store.CompanyID },
+        };
+    }
+
+    static object UserRow(User u) => new
+    {
+        Id = new Guid(u.UserID, 0, 0, new byte[8]).ToString(), u.Email, EmailConfirmed = true, PhoneNumber = u.Phone, PhoneNumberConfirmed = true,
+        TwoFactorEnabled = false, LockoutEnabled = false, AccessFailedCount = 0, u.UserName, u.P.FirstName, LastName = u.P.Family, Phone = u.Phone,
+        u.UserID, IsActive = true, IsApprove = true, IsOnline = u.LoginDate != null, u.LoginDate, ImageUrl = (string)null, u.NicName,
+        NF = u.P.FirstName + " " + u.P.Family,
+    };
+
+    static object MessageRow(Store s, Msg m, Loop l, Folder f, bool view)
+    {
+        var att = s.Attaches.Where(a => a.MsgId == m.Id).ToList();
+        var read = l != null ? l.Read : s.Loops.Where(x => x.MsgId == m.Id && x.Read != null).Min(x => x.Read);
+        var created = l?.Created ?? m.Created;
+        string Look(string p, int id) => id >= 1 && id <= s.Lookups[p].Length ? s.Lookups[p][id - 1] : null;
+        return new
+        {
+            MessageLoopID = l?.Id, MessageID = m.Id, m.Subj, m.Body, Sender = s.Holder(m.Sender)?.FullName, SenderID = m.Sender,
+            Semat_PerssonID = f.HolderId, TBLSematID = f.Id, Semat_PerssonFullName = s.Holder(f.HolderId).FullName, INOUName = f.Name,
+            CreatedDate = created, CreatedPDate = Store.PDate(created), MessageCreatedDate = m.Created, MessageCreatedPDate = Store.PDate(m.Created),
+            ReadDate = read, IsRead = read != null, ReadPDateTime = Store.PDate(read), IsReadText = read != null ? "خوانده شده" : "خوانده نشده",
+            DuDate = m.Du, DuPDate = Store.PDate(m.Du), RemainDay = m.Du is DateTime d ? (int?)Math.Ceiling((d - DateTime.Now).TotalDays) : null,
+            m.SendTo, m.SendToID, m.IsSend, IsArchive = l?.Archive ?? false, m.RespondTypeID, MessageINTEXTTypeID = m.INTEXT,
+            MSGAhamiatID = m.Ahamiat, MSGAhamiatName = Look("MSGAhamiat", m.Ahamiat), MSGTabagheID = m.Tabaghe, MSGTabagheName = Look("MSGTabaghe", m.Tabaghe),
+            MSGArjahID = m.Arjah, MSGArjahName = Look("MSGArjah", m.Arjah),
+            CNTContent = att.Count, IsMessageAttachment = att.Count > 0, FirstAttachURL = att.FirstOrDefault()?.Url,
+            FileContentURL = view ? att.FirstOrDefault()?.Url : null,
+            MessageAttachesSub = view ? att.Select(a => new
+            {
+                MessageAttachID = a.Id, MessageID = a.MsgId, CreatedDate = m.Created, CreatedPDate = Store.PDate(m.Created), CreatedBy = s.Holder(m.Sender)?.P.UserName,
+                IsRead = read != null, AttachURL = a.Url, ContentType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document", Mozoe = a.Title, FileContentURL = a.Url,
+            }).ToList() : null,
+        };
+    }
+}
