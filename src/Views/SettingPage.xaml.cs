@@ -13,6 +13,7 @@ namespace AppAviationForm.Views
         public SettingPage()
         {
             InitializeComponent();
+            TargetUrl.Text = App.TargetUrl;
             TargetUrlSwitch.Toggled += (object sender, ToggledEventArgs e) =>
             {
                 if (TargetUrl.Text == "192.168.2.7")
