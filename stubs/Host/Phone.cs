@@ -197,16 +197,7 @@ namespace AppAviationForm.Host
             {
                 var rows = Rows(lv);
                 Add(list, lv, "ListView", rows.Count + " rows");
-                Walk(((IListViewController)lv).HeaderElement, list);
                 for (int i = 0; i < rows.Count; i++) list.Add(new Item { E = rows[i], Value = $"{i + 1}. {CellText(rows[i])}" });
-                Walk(((IListViewController)lv).FooterElement, list);
-                return;
-            }
-            if (e is TableView tv)
-            {
-                foreach (var c in tv.Root.SelectMany(s => s))
-                    if (c is ViewCell vc) Walk(vc.View, list);
-                    else Add(list, c, "Cell", CellText(c));
                 return;
             }
             var (kind, value, text) = Leaf(e);
@@ -224,18 +215,12 @@ namespace AppAviationForm.Host
         {
             Label l => ("Label", LabelText(l), LabelText(l)),
             Button b => ("Button", $"[{b.Text}]", b.Text),
-            ImageButton b => ("ImageButton", $"[{Src(b.Source)}]", null),
             Entry x => ("Entry", Input(x.Text, x.Placeholder), x.Text),
             Editor x => ("Editor", Input(x.Text, x.Placeholder), x.Text),
             SearchBar x => ("SearchBar", Input(x.Text, x.Placeholder), x.Text),
             Switch s => ("Switch", s.IsToggled ? "on" : "off", null),
-            CheckBox c => ("CheckBox", c.IsChecked ? "on" : "off", null),
             Picker p => ("Picker", (p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? p.Items[p.SelectedIndex] : $"({p.Title})")
                 + " {" + string.Join(" | ", p.Items) + "}", null),
-            DatePicker d => ("DatePicker", d.Date.ToString("yyyy-MM-dd", Inv), null),
-            TimePicker t => ("TimePicker", t.Time.ToString(), null),
-            Stepper s => ("Stepper", s.Value.ToString(Inv), null),
-            Slider s => ("Slider", s.Value.ToString(Inv), null),
             Image i => ("Image", Src(i.Source), null),
             WebView w => ("WebView", w.Source is UrlWebViewSource u ? u.Url : w.Source is HtmlWebViewSource h ? "html " + OneLine(h.Html) : "", null),
             ProgressBar p => ("ProgressBar", p.Progress.ToString("0.##", Inv), null),
@@ -252,17 +237,13 @@ namespace AppAviationForm.Host
         {
             FileImageSource f => f.File,
             UriImageSource u => u.Uri?.ToString(),
-            FontImageSource f => f.Glyph,
             null => "",
             _ => "(" + s.GetType().Name + ")"
         };
 
         string CellText(Cell c) => c switch
         {
-            ImageCell i => Join(new[] { i.Text, i.Detail, Src(i.ImageSource) }),
             TextCell t => Join(new[] { t.Text, t.Detail }),
-            SwitchCell s => Join(new[] { s.Text, s.On ? "on" : "off" }),
-            EntryCell x => Join(new[] { x.Label, x.Text }),
             ViewCell v => Join(Leaves(v.View)),
             _ => c.GetType().Name
         };
@@ -305,8 +286,7 @@ namespace AppAviationForm.Host
                 case "pick":
                     {
                         var (name, num) = Split(arg);
-                        if (num == "") (name, num) = ("", name);
-                        var e = name == "" ? FirstList() : Find(name);
+                        var e = Find(name);
                         n = Number(num);
                         if (e is ListView lv)
                         {
@@ -326,7 +306,6 @@ namespace AppAviationForm.Host
                     {
                         var e = Find(arg);
                         if (e is Switch s) s.IsToggled = !s.IsToggled;
-                        else if (e is CheckBox c) c.IsChecked = !c.IsChecked;
                         else throw new Oops(arg + " is not a switch");
                         break;
                     }
@@ -346,7 +325,7 @@ namespace AppAviationForm.Host
                     }
                 case "more":
                     {
-                        var lv = arg == "" ? FirstList() : Find(arg) as ListView ?? throw new Oops(arg + " is not a list");
+                        var lv = Find(arg) as ListView ?? throw new Oops(arg + " is not a list");
                         var rows = Rows(lv);
                         if (rows.Count == 0) throw new Oops("the list is empty");
                         lv.SendCellAppearing(rows[^1]);
@@ -421,7 +400,6 @@ namespace AppAviationForm.Host
                 ?? throw new Oops("no view named " + name);
         }
 
-        ListView FirstList() => Views(Shown()).Select(i => i.E).OfType<ListView>().FirstOrDefault() ?? throw new Oops("no list on screen");
 
         static (string, string) Split(string arg)
         {

@@ -12,9 +12,7 @@ namespace Plugin.DownloadManager.Abstractions
 
     public interface IDownloadFile
     {
-        string Url { get; }
         DownloadFileStatus Status { get; }
-        string DestinationPathName { get; }
     }
 
     public interface IDownloadManager
@@ -34,7 +32,6 @@ namespace Plugin.DownloadManager
         {
             public string Url { get; set; }
             public DownloadFileStatus Status { get; set; }
-            public string DestinationPathName { get; set; }
         }
 
         sealed class HttpDownloadManager : IDownloadManager
@@ -51,13 +48,13 @@ namespace Plugin.DownloadManager
                     {
                         var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "AppAviationForm", "Downloads");
                         Directory.CreateDirectory(dir);
-                        f.DestinationPathName = Path.Combine(dir, Uri.UnescapeDataString(Path.GetFileName(new Uri(f.Url).AbsolutePath)));
+                        var path = Path.Combine(dir, Uri.UnescapeDataString(Path.GetFileName(new Uri(f.Url).AbsolutePath)));
                         f.Status = DownloadFileStatus.RUNNING;
                         using (var client = new HttpClient())
                         using (var response = await client.GetAsync(f.Url, HttpCompletionOption.ResponseHeadersRead))
                         {
                             response.EnsureSuccessStatusCode();
-                            using (var output = File.Create(f.DestinationPathName))
+                            using (var output = File.Create(path))
                                 await response.Content.CopyToAsync(output);
                         }
                         f.Status = DownloadFileStatus.COMPLETED;

@@ -6,9 +6,9 @@ using Plugin.Permissions.Abstractions;
 
 namespace Plugin.Permissions.Abstractions
 {
-    public enum Permission { Unknown, Camera }
+    public enum Permission { Camera }
 
-    public enum PermissionStatus { Unknown, Denied, Granted }
+    public enum PermissionStatus { Unknown, Granted }
 }
 
 namespace Plugin.Permissions

@@ -68,15 +68,14 @@ public static class OData
             var f = m.Groups[2].Value;
             return r => Get(r, f) is object v && Convert.ToString(v, Inv).Contains(s, StringComparison.OrdinalIgnoreCase);
         }
-        m = Regex.Match(t, @"^(\w+)\s+(eq|ne|gt|ge|lt|le)\s+(.+)$", RegexOptions.IgnoreCase);
+        m = Regex.Match(t, @"^(\w+)\s+(eq|ne)\s+(.+)$", RegexOptions.IgnoreCase);
         if (!m.Success) throw new FormatException("Unsupported $filter term: " + t);
         var (field, op, val) = (m.Groups[1].Value, m.Groups[2].Value.ToLowerInvariant(), Lit(m.Groups[3].Value.Trim()));
         return r =>
         {
             var v = Get(r, field);
-            if (v == null || val == null) return op == "eq" ? v == val : op == "ne" && (v == null) != (val == null);
-            int c = Cmp.I.Compare(v, val);
-            return op switch { "eq" => c == 0, "ne" => c != 0, "gt" => c > 0, "ge" => c >= 0, "lt" => c < 0, _ => c <= 0 };
+            bool eq = v == null || val == null ? v == val : Cmp.I.Compare(v, val) == 0;
+            return op == "eq" ? eq : !eq;
         };
     }
 
@@ -84,7 +83,6 @@ public static class OData
     {
         if (s.Length >= 2 && s[0] == '\'' && s[^1] == '\'') return s[1..^1].Replace("''", "'");
         if (s == "null") return null;
-        if (bool.TryParse(s, out var b)) return b;
         if (double.TryParse(s, NumberStyles.Float, Inv, out var d)) return d;
         throw new FormatException("Bad literal: " + s);
     }

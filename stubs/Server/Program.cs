@@ -60,7 +60,6 @@ public static class ServerApp
             var u = s.User(name);
             if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(pass)) return Json(new { status = "نام کاربری و رمز عبور را وارد کنید" });
             if (u == null || u.Password != pass) return Json(new { status = "نام کاربری یا رمز عبور اشتباه است" });
-            u.LoginDate = DateTime.Now;
             return Json(new { status = "" });
         });
         app.MapPost("/Account/LogOffExt", () => Results.Ok());
@@ -78,17 +77,11 @@ public static class ServerApp
             var u = s.Users.FirstOrDefault(x => x.Email.Equals(Q(r, "Email").Trim(), StringComparison.OrdinalIgnoreCase));
             if (u == null) return Results.NotFound();
             u.Password = s.Rnd.Next(100000, 1000000).ToString();
-            return Json(new { status = "", u.Email, NewPassword = u.Password });
+            return Results.Ok();
         });
 
         app.MapGet("/api/AppMobilesByAppName", (HttpRequest r) => Q(r, "AppName").Equals("AUT", StringComparison.OrdinalIgnoreCase)
-            ? Json(new
-            {
-                id = 1, CreatedDate = s.T0.AddDays(-10), UpdatePDate = Store.PDate(s.T0.AddDays(-10)), s.AndroidVer,
-                AndroidMessage = "نسخه جدید برنامه آماده دریافت است", AndroidIsRequired = false, AndroidIsActive = true,
-                IOSVer = s.AndroidVer, IOSMessage = "نسخه جدید برنامه آماده دریافت است", IOSIsRequired = false, IOSIsActive = false,
-                IsActive = true, IsApprove = true, IsRequired = false, AppName = "AUT",
-            })
+            ? Json(new { id = 1, AppName = "AUT", s.AndroidVer })
             : Results.NotFound());
 
         app.MapGet("/Admin/UserMobile/SematIntListDataJson", (HttpRequest r) =>
@@ -122,7 +115,7 @@ public static class ServerApp
                 : s.Msgs.Where(m => m.Sender == f.HolderId && m.IsSend == (f.Kind == 1)).Select(m => (m, l: (Loop)null));
             return Json(rows.Where(x => x.m.Subj.Contains(search, StringComparison.OrdinalIgnoreCase))
                 .OrderByDescending(x => x.l?.Created ?? x.m.Created).ThenByDescending(x => x.m.Id)
-                .Skip((page - 1) * 20).Take(20).Select(x => MessageRow(s, x.m, x.l, f, false)).ToList());
+                .Skip((page - 1) * 20).Take(20).Select(x => MessageRow(s, x.m, x.l, false)).ToList());
         });
 
         app.MapGet("/api/ViewMessageJson", (HttpRequest r) =>
@@ -132,14 +125,13 @@ public static class ServerApp
             var l = lid == null ? null : s.Loops.FirstOrDefault(x => x.Id == lid && x.MsgId == m?.Id);
             if (m == null || lid != null && l == null) return Results.NotFound();
             if (l != null) l.Read ??= DateTime.Now;
-            var f = l != null ? s.Folder(l.HolderId, l.Archive ? 2 : 0) : s.Folder(m.Sender, m.IsSend ? 1 : 3);
-            return Json(MessageRow(s, m, l, f, true));
+            return Json(MessageRow(s, m, l, true));
         });
 
         foreach (var (p, names) in s.Lookups)
             app.MapGet($"/api/{p}s", () => Json(names.Select((n, i) => new Dictionary<string, object>
             {
-                [p + "ID"] = i + 1, [p + "Name"] = n, ["CreatedBy"] = "admin", ["CreatedDate"] = s.T0.AddDays(-30),
+                [p + "ID"] = i + 1, [p + "Name"] = n,
             }).ToList()));
 
         app.MapPost("/api/NewMessageMobile", (HttpRequest r) =>
@@ -148,7 +140,7 @@ public static class ServerApp
             var from = s.Holder(QI(r, "Semat_PerssonID") ?? 0);
             if (to.Count == 0) return Results.BadRequest(new { Message = "گیرنده‌ای انتخاب نشده است" });
             if (from == null) return Results.BadRequest(new { Message = "فرستنده نامعتبر است" });
-            var m = s.Send(from.Id, to, Q(r, "Subj"), Q(r, "Body"), null, null, null, QI(r, "RespondTypeID") ?? 0, QI(r, "MessageINTEXTTypeID") ?? 1, Q(r, "SendTo") is var st && st != "" ? st : null);
+            var m = s.Send(from.Id, to, Q(r, "Subj"), Q(r, "Body"), null, null, null, Q(r, "SendTo") is var st && st != "" ? st : null);
             return Json(new { MessageID = m.Id, m.SendTo, m.SendToID });
         });
 
@@ -179,7 +171,7 @@ public static class ServerApp
             return Json(UserRow(u));
         });
 
-        app.MapMethods("/UploadFiles/Apps/{name}", new[] { "GET", "HEAD" }, (string name) =>
+        app.MapGet("/UploadFiles/Apps/{name}", (string name) =>
             s.Files.TryGetValue(name, out var b) ? Results.File(b, name.EndsWith(".apk") ? "application/vnd.android.package-archive" : "application/x-rar-compressed", name) : Results.NotFound());
         app.MapGet("/UploadFiles/MessageContent/{name}", (string name) =>
         {
@@ -192,51 +184,24 @@ public static class ServerApp
 
     public class ProfileIn { public string FirstName { get; set; } public string LastName { get; set; } public string NicName { get; set; } }
 
-    static object HolderRow(Store s, Holder h)
+    static object HolderRow(Store s, Holder h) => new
     {
-        var u = s.User(h.P.UserName);
-        return new
-        {
-            id = h.Id, h.FullName, h.CatLevel, Parent_id = h.Parent, IsService = (bool?)null,
-            Semat_PerssonID = h.Id, h.SematID, h.P.PerssonID, IsActive = true, IsSelect = false, IsINT = true,
-            Store.CompanyID, Store.CompanyName, h.DepaID, h.DepaName, h.SematName, h.P.FirstName, h.P.Family, h.P.UserName, UserId = u?.UserID,
-            SN_PN = h.FullName, FolderCNT = s.Folders.Count(f => f.HolderId == h.Id), CreatedBy = "admin", CreatedDate = s.T0.AddDays(-30),
-            Semat = new { h.SematID, h.SematName, h.DepaID, Store.CompanyID, LVL = h.CatLevel, ParentID = s.Holder(h.Parent ?? 0)?.SematID },
-            Persson = new { h.P.PerssonID, h.P.UserName, h.P.FirstName, h.P.Family, Email = u?.Email, Store.CompanyID },
-        };
-    }
-
-    static object UserRow(User u) => new
-    {
-        Id = new Guid(u.UserID, 0, 0, new byte[8]).ToString(), u.Email, EmailConfirmed = true, PhoneNumber = u.Phone, PhoneNumberConfirmed = true,
-        TwoFactorEnabled = false, LockoutEnabled = false, AccessFailedCount = 0, u.UserName, u.P.FirstName, LastName = u.P.Family, Phone = u.Phone,
-        u.UserID, IsActive = true, IsApprove = true, IsOnline = u.LoginDate != null, u.LoginDate, ImageUrl = (string)null, u.NicName,
-        NF = u.P.FirstName + " " + u.P.Family,
+        id = h.Id, h.FullName, h.CatLevel, Parent_id = h.Parent, IsService = (bool?)null, Semat_PerssonID = h.Id, Store.CompanyID,
+        h.DepaID, h.DepaName, h.SematName, h.P.FirstName, h.P.Family, SN_PN = h.FullName,
+        Semat = new { h.SematName }, Persson = new { h.P.FirstName, h.P.Family },
     };
 
-    static object MessageRow(Store s, Msg m, Loop l, Folder f, bool view)
+    static object UserRow(User u) => new { u.UserName, u.Email, u.P.FirstName, LastName = u.P.Family, u.NicName, ImageUrl = (string)null };
+
+    static object MessageRow(Store s, Msg m, Loop l, bool view)
     {
         var att = s.Attaches.Where(a => a.MsgId == m.Id).ToList();
         var read = l != null ? l.Read : s.Loops.Where(x => x.MsgId == m.Id && x.Read != null).Min(x => x.Read);
-        var created = l?.Created ?? m.Created;
-        string Look(string p, int id) => id >= 1 && id <= s.Lookups[p].Length ? s.Lookups[p][id - 1] : null;
         return new
         {
-            MessageLoopID = l?.Id, MessageID = m.Id, m.Subj, m.Body, Sender = s.Holder(m.Sender)?.FullName, SenderID = m.Sender,
-            Semat_PerssonID = f.HolderId, TBLSematID = f.Id, Semat_PerssonFullName = s.Holder(f.HolderId).FullName, INOUName = f.Name,
-            CreatedDate = created, CreatedPDate = Store.PDate(created), MessageCreatedDate = m.Created, MessageCreatedPDate = Store.PDate(m.Created),
-            ReadDate = read, IsRead = read != null, ReadPDateTime = Store.PDate(read), IsReadText = read != null ? "خوانده شده" : "خوانده نشده",
-            DuDate = m.Du, DuPDate = Store.PDate(m.Du), RemainDay = m.Du is DateTime d ? (int?)Math.Ceiling((d - DateTime.Now).TotalDays) : null,
-            m.SendTo, m.SendToID, m.IsSend, IsArchive = l?.Archive ?? false, m.RespondTypeID, MessageINTEXTTypeID = m.INTEXT,
-            MSGAhamiatID = m.Ahamiat, MSGAhamiatName = Look("MSGAhamiat", m.Ahamiat), MSGTabagheID = m.Tabaghe, MSGTabagheName = Look("MSGTabaghe", m.Tabaghe),
-            MSGArjahID = m.Arjah, MSGArjahName = Look("MSGArjah", m.Arjah),
-            CNTContent = att.Count, IsMessageAttachment = att.Count > 0, FirstAttachURL = att.FirstOrDefault()?.Url,
-            FileContentURL = view ? att.FirstOrDefault()?.Url : null,
-            MessageAttachesSub = view ? att.Select(a => new
-            {
-                MessageAttachID = a.Id, MessageID = a.MsgId, CreatedDate = m.Created, CreatedPDate = Store.PDate(m.Created), CreatedBy = s.Holder(m.Sender)?.P.UserName,
-                IsRead = read != null, AttachURL = a.Url, ContentType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document", Mozoe = a.Title, FileContentURL = a.Url,
-            }).ToList() : null,
+            MessageLoopID = l?.Id, MessageID = m.Id, m.Subj, m.Body, Sender = s.Holder(m.Sender)?.FullName, m.SendToID,
+            MessageCreatedPDate = Store.PDate(m.Created), ReadDate = read, DuDate = m.Du,
+            MessageAttachesSub = view ? att.Select(a => new { FileContentURL = a.Url }).ToList() : null,
         };
     }
 }

@@ -7,7 +7,7 @@ using System.Linq;
 namespace AppAviationForm.Server;
 
 public class Person { public long PerssonID; public string FirstName, Family, UserName; }
-public class User { public int UserID; public string UserName, Password, Email, NicName, Phone; public Person P; public DateTime? LoginDate; }
+public class User { public string UserName, Password, Email, NicName; public Person P; }
 public class Holder
 {
     public int Id, SematID, DepaID, CatLevel;
@@ -21,7 +21,7 @@ public class Folder { public int Id, HolderId, Kind; public string Name, Icon, T
 public class Msg
 {
     public long Id;
-    public int Sender, RespondTypeID, INTEXT = 1, Ahamiat = 1, Tabaghe = 1, Arjah = 1;
+    public int Sender;
     public string Subj, Body, SendTo, SendToID;
     public DateTime Created;
     public DateTime? Du;
@@ -43,7 +43,6 @@ public class UserLog
 public class Store
 {
     public const int CompanyID = 1;
-    public const string CompanyName = "شرکت خدمات هوایی نمونه";
     public readonly DateTime T0;
     public readonly Random Rnd = new(1);
     public readonly List<User> Users = new();
@@ -75,8 +74,8 @@ public class Store
         T0 = new DateTime(n.Year, n.Month, n.Day, n.Hour, n.Minute, 0, DateTimeKind.Local);
         var ali = new Person { PerssonID = 1, FirstName = "علی", Family = "رضایی", UserName = "ali" };
         var sara = new Person { PerssonID = 2, FirstName = "سارا", Family = "محمدی", UserName = "sara" };
-        Users.Add(new User { UserID = 1, UserName = "ali", Password = "123456", Email = "ali@example.com", NicName = "مهندس رضایی", Phone = "09120000001", P = ali });
-        Users.Add(new User { UserID = 2, UserName = "sara", Password = "654321", Email = "sara@example.com", NicName = "خانم محمدی", Phone = "09120000002", P = sara });
+        Users.Add(new User { UserName = "ali", Password = "123456", Email = "ali@example.com", NicName = "مهندس رضایی", P = ali });
+        Users.Add(new User { UserName = "sara", Password = "654321", Email = "sara@example.com", NicName = "خانم محمدی", P = sara });
         // Level 1: one head per department (ids 1, 3, 4, 5, 6, 7); level 2: id 2 and ids 8..60.
         int[] heads = { 1, 4, 5, 3, 6, 7 };
         Person Other(int id) => new Person { PerssonID = id, FirstName = id == 20 ? "جان" : Firsts[id % 12], Family = id == 20 ? "O'Neil" : Families[id % 10] };
@@ -115,14 +114,14 @@ public class Store
     }
 
     // Stores a sent message and one delivery per recipient; times are hours from the seed time (or now when null).
-    public Msg Send(int sender, IEnumerable<int> to, string subj, string body, int? createdH, int? dueH, int? readH, int respond = 0, int intext = 1, string sendTo = null)
+    public Msg Send(int sender, IEnumerable<int> to, string subj, string body, int? createdH, int? dueH, int? readH, string sendTo = null)
     {
         var created = createdH is int c ? T0.AddHours(c) : DateTime.Now;
         var ids = to.Distinct().ToList();
         var m = new Msg
         {
             Id = Msgs.Count == 0 ? 1 : Msgs.Max(x => x.Id) + 1, Sender = sender, Subj = subj, Body = body, Created = created,
-            Du = dueH is int d ? T0.AddHours(d) : null, RespondTypeID = respond, INTEXT = intext,
+            Du = dueH is int d ? T0.AddHours(d) : null,
             SendToID = ";" + string.Join(";", ids) + ";", SendTo = sendTo ?? ";" + string.Join(";", ids.Select(i => Holder(i).FullName)) + ";",
         };
         Msgs.Add(m);
@@ -133,7 +132,6 @@ public class Store
 
     public Holder Holder(int id) => Holders.FirstOrDefault(h => h.Id == id);
     public User User(string name) => Users.FirstOrDefault(u => string.Equals(u.UserName, name, StringComparison.OrdinalIgnoreCase));
-    public Folder Folder(int holder, int kind) => Folders.First(f => f.HolderId == holder && f.Kind == kind);
 
     static readonly PersianCalendar PC = new();
     public static string PDate(DateTime? d) => d is DateTime t ? $"{PC.GetYear(t)}/{PC.GetMonth(t):00}/{PC.GetDayOfMonth(t):00} {t:HH:mm}" : null;
