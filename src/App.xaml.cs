@@ -74,6 +74,10 @@ namespace AppAviationForm
                         UserName = Application.Current.Properties["UserName"].ToString();
                     }
                 }
+                if (Application.Current.Properties.ContainsKey("CompanyID"))
+                {
+                    CompanyID = System.Convert.ToInt32(Application.Current.Properties["CompanyID"]);
+                }
                 if (!Application.Current.Properties.ContainsKey("SLCSemat_PerssonID"))
                 {
                     Application.Current.Properties["SLCSemat_PerssonID"] = "0";

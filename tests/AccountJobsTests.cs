@@ -123,6 +123,7 @@ namespace AppAviationForm.Tests
             s = app.Run("tap ثبت پروفایل");
             Assert.Contains("alert: خطا: خطا در ثبت", s);
             Assert.DoesNotContain("پروفایل ثبت شد", s);
+            Assert.DoesNotContain("!! crash", app.Run("ok", "menu", "pick MenuList 4"));
         }
 
         [Fact]

@@ -65,6 +65,9 @@ namespace AppAviationForm.Tests
             Assert.Equal(new[] { "WhiteSmoke", "Bold", "Green" }, new[] { r[0].IsReadColor, r[0].IsBold, r[0].DuDateColor });
             Assert.Equal(new[] { "LightGreen", "None", "Red" }, new[] { r[1].IsReadColor, r[1].IsBold, r[1].DuDateColor });
             Assert.True(r[0].IsDuDay);
+            var fonts = Platform.Ui.Invoke(() => ((ITemplatedItemsView<Cell>)Shown().FindByName<ListView>("listView4")).TemplatedItems
+                .Select(c => ((Label)((StackLayout)((ViewCell)c).View).Children[0]).FontAttributes).ToArray());
+            Assert.Equal(new[] { FontAttributes.Bold, FontAttributes.None }, fonts);
             app.Run("back", "pick listy 3");
             r = Rows();
             Assert.Equal("بخشنامه ساعات کاری", Assert.Single(r).Subj);
@@ -100,8 +103,11 @@ namespace AppAviationForm.Tests
         public void ComposeChoosesRecipientsAndSendsOrAlerts()
         {
             using var app = new TestApp();
+            // The menu's compose after a restart, with the chosen position stored.
             Cartable(app);
-            var s = app.Run("pick listy 1", "pick listView4 1", "tap پاسخ");
+            app.Run("quit");
+            app.Start();
+            var s = app.Run("menu", "pick MenuList 3");
             Assert.Contains("MSGAhamiat: (اهمیت) {عادی | مهم | خیلی مهم}", s);
             Assert.Contains("MSGTabaghe: (طبقه بندی) {عادی | محرمانه | سری}", s);
             Assert.Contains("MSGArjah: (فوریت) {عادی | فوری | آنی}", s);
@@ -173,9 +179,7 @@ namespace AppAviationForm.Tests
             Assert.Contains("flowListView1: 16 rows", s);
             Assert.Contains("6. مدیر بازرگانی | نرگس کاظمی\n  7. کارشناس منابع انسانی | حمید احمدی", s);
             Assert.Contains("16. مدیر عامل | علی رضایی", s);
-            var page = (Semat_PerssonPage)Platform.Ui.Invoke(() => ((NavigationPage)App.MasterDetailPage.Detail).CurrentPage);
-            Assert.Equal(9, Platform.Ui.Invoke(() => page.LoadDataParent(1)).Result);
-            s = app.Run("");
+            s = app.Run("pick flowListView1 1");
             Assert.Contains("flowListView1: 9 rows", s);
             Assert.Contains("1. کاردان دفتر مدیرعامل | محمد حسینی", s);
         }
@@ -220,7 +224,7 @@ namespace AppAviationForm.Tests
             Assert.Contains("popup DownloadNewVerPage", app.Run("back"));
             Platform.Ui.Invoke(() => ((DownloadNewVerPage)PopupNavigation.PopupStack.Last()).CreateDownloadTask1(url));
             Assert.StartsWith("== RootPage > NavigationPage > WelcomePage", app.Run(""));
-            var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "downloaded.png");
+            var file = Path.Combine(app.DataHome, "Documents", "downloaded.png");
             var bytes = File.ReadAllBytes(file);
             Assert.Equal(5120, bytes.Length);
             Assert.Equal("PK", System.Text.Encoding.ASCII.GetString(bytes, 0, 2));

@@ -16,6 +16,7 @@ namespace AppAviationForm.Views
                 Semat_PerssonVM SelectedSemat_Pesson = e.SelectedItem as Semat_PerssonVM;
                 Application.Current.Properties["SLCSemat_PerssonID"] = SelectedSemat_Pesson.Semat_PerssonID.ToString();
                 App.CompanyID = SelectedSemat_Pesson.CompanyID;
+                Application.Current.Properties["CompanyID"] = SelectedSemat_Pesson.CompanyID;
                 Application.Current.MainPage = new NavigationPage(new KTBL());
             };
             GetFoundationsCall(UserName);

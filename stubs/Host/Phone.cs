@@ -35,6 +35,7 @@ namespace AppAviationForm.Host
         public string Start()
         {
             System.IO.Directory.CreateDirectory(Platform.DataDir);
+            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.DoNotVerify));
             Ui.Run(() => new App());
             if (Application.Current != null)
             {

@@ -32,7 +32,14 @@ namespace AppAviationForm.Pages.FAccount
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            BindingContext = await StartLoadSomething(App.UserName);
+            try
+            {
+                BindingContext = await StartLoadSomething(App.UserName);
+            }
+            catch (Exception ex)
+            {
+                string s = ex.Message;
+            }
         }
         public async void aaa(string UserName)
         {

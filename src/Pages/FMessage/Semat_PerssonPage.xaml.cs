@@ -30,6 +30,7 @@ namespace AppAviationForm.Pages.FMessage
                 var item = e.Item as Semat_Persson;
                 {
                     var idStr = item.Semat_PerssonID;
+                    await LoadDataParent(idStr);
                 }
             };
 
