@@ -90,14 +90,15 @@ namespace AppAviationForm.Host
         static string AlertText(AlertArguments a) =>
             $"alert: {a.Title}: {OneLine(a.Message)}" + (a.Accept != null ? $" [{a.Accept}]" : "") + (a.Cancel != null ? $" [{a.Cancel}]" : "");
 
-        // Runs queued work until the app is idle or waits on an alert, sending Appearing/Disappearing as pages change.
+        // Runs queued work until the app is idle, waits on an alert or shows a new page (which a renderer enables
+        // while the page's own work still runs), sending Appearing/Disappearing as pages change.
         string Finish()
         {
             try
             {
                 for (int i = 0; i < 10; i++)
                 {
-                    if (!Ui.Settle(() => alert != null, TimeSpan.FromSeconds(30))) { Platform.Print("!! still busy after 30 s"); break; }
+                    if (!Ui.Settle(() => alert != null || Visible().Any(p => !p.IsPlatformEnabled), TimeSpan.FromSeconds(30))) { Platform.Print("!! still busy after 30 s"); break; }
                     if (!Ui.Invoke(Update)) break;
                 }
             }
@@ -108,13 +109,14 @@ namespace AppAviationForm.Host
         bool Update()
         {
             var now = new List<Page>();
-            foreach (var p in Visible(now).Concat(now)) p.IsPlatformEnabled = true;
+            var off = Visible(now).Concat(now).Where(p => !p.IsPlatformEnabled).ToList();
+            foreach (var p in off) p.IsPlatformEnabled = true;
             var gone = Enumerable.Reverse(live).Where(p => !now.Contains(p)).ToList();
             var come = now.Where(p => !live.Contains(p)).ToList();
             live = now;
             foreach (var p in gone) Send(p.SendDisappearing);
             foreach (var p in come) Send(p.SendAppearing);
-            return gone.Count + come.Count > 0;
+            return off.Count + gone.Count + come.Count > 0;
         }
 
         static void Send(Action a) { try { a(); } catch (Exception e) { Platform.Crash(e); } }
