@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -14,7 +15,7 @@ namespace AppAviationForm
 
         }
 
-        void ButtonSendPassToEmail_Clicked(object sender, EventArgs e)
+        async void ButtonSendPassToEmail_Clicked(object sender, EventArgs e)
         {
             Email1.IsEnabled = false;
 
@@ -23,29 +24,40 @@ namespace AppAviationForm
             Loading.IsRunning = true;
             IsBusy = true;
 
-            SendPassToEmailAsync(Email1.Text);
+            await SendPassToEmailAsync(Email1.Text);
 
         }
 
         /// <summary>
-        /// Waits for the server's reply before returning, so the alert appears only after it.
+        /// Awaits the server's reply, so the alert appears only after it; a failed request
+        /// alerts an error.
         /// </summary>
-        public void SendPassToEmailAsync(string Email)
+        public async Task SendPassToEmailAsync(string Email)
         {
-            // Throws KeyNotFoundException if TargetUrl was never stored in Properties.
-            string TargetUrl = Application.Current.Properties["TargetUrl"].ToString();
+            HttpResponseMessage response;
+            try
+            {
+                // Throws KeyNotFoundException if TargetUrl was never stored in Properties; like a
+                // failed request, that ends in the error alert below.
+                string TargetUrl = Application.Current.Properties["TargetUrl"].ToString();
 
-            // Escaping keeps characters such as + or @ intact in the query; a null email is sent
-            // as empty.
-            var request = new HttpRequestMessage(HttpMethod.Post, "http://" + TargetUrl + "/api/ResetPassword?Email=" + Uri.EscapeDataString(Email ?? ""));
+                // Escaping keeps characters such as + or @ intact in the query; a null email is sent
+                // as empty.
+                var request = new HttpRequestMessage(HttpMethod.Post, "http://" + TargetUrl + "/api/ResetPassword?Email=" + Uri.EscapeDataString(Email ?? ""));
 
-            var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
 
-            var myTask = httpClient.SendAsync(request);
+                var myTask = httpClient.SendAsync(request);
 
-            var response = myTask.Result;
+                response = await myTask;
+            }
+            catch (Exception ex)
+            {
+                response = null;
+            }
 
-            if (response.ReasonPhrase == "OK")
+            IsBusy = false;
+            if (response?.ReasonPhrase == "OK")
             {
                 // Both branches re-enable the field and hide the spinner before alerting.
                 Email1.IsEnabled = true;

@@ -26,12 +26,12 @@ namespace AppAviationForm
                 var results = await CrossPermissions.Current.RequestPermissionsAsync(Permission.Camera);
                 cameraStatus = results[Permission.Camera];
 
-                IsScanning = true;
+                IsScanning = cameraStatus == PermissionStatus.Granted;
 
             }
             else
             {
-                IsScanning = false;
+                IsScanning = true;
             }
         }
         public void Handle_OnScanResult(ZXing.Result result)
@@ -68,7 +68,7 @@ namespace AppAviationForm
                 int k = 0;
                 foreach (char c in App.T_BarCode)
                 {
-                    if (int.Parse(c.ToString()) > 0)
+                    if (c != '0')
                     {
                         startIndex = k;
                         break;
@@ -80,7 +80,7 @@ namespace AppAviationForm
                 int k2 = 0;
                 foreach (char c in App.U_BarCode)
                 {
-                    if (int.Parse(c.ToString()) > 0)
+                    if (c != '0')
                     {
                         startIndex2 = k2;
                         break;
@@ -93,7 +93,7 @@ namespace AppAviationForm
                 String FU_BarCode = App.U_BarCode.Substring(startIndex2, App.U_BarCode.Length - startIndex2);
                 String ReadBarCode = PostUserTask(App.UserName, FT_BarCode, FU_BarCode);
 
-                System.String Restxt = "";
+                System.String Restxt = "خطا در ثبت";
                 if (ReadBarCode != null && ReadBarCode.Contains("Start"))
                 {
                     Restxt = "فعالیت شروع شد";
@@ -114,7 +114,7 @@ namespace AppAviationForm
         public String PostUserTask(System.String UserName, System.String T_BarCode, System.String U_BarCode)
         {
             
-                var client = new HttpClient(); ;
+                using var client = new HttpClient(); ;
                 try
                 {
                     var parameters = "?UserName=" + Uri.EscapeDataString(UserName ?? "") + "&T_BarCode=" + Uri.EscapeDataString(T_BarCode ?? "") + "&U_BarCode=" + Uri.EscapeDataString(U_BarCode ?? "");

@@ -14,7 +14,7 @@ namespace AppAviationForm.Tests
         }
 
         [Fact]
-        public void LoginAlertsServerTextOnWrongPasswordThenOpensPositionsAndLogsUser()
+        public async Task LoginAlertsServerTextOnWrongPasswordThenOpensPositionsAndLogsUser()
         {
             using var app = new TestApp();
             Welcome(app);
@@ -28,6 +28,15 @@ namespace AppAviationForm.Tests
             Assert.Contains("1. مدیر عامل | دفتر مدیرعامل", s);
             Assert.Contains("2. مشاور فنی | فنی و مهندسی", s);
             Assert.Contains("\"UserName\":\"ali\",\"TokenFCM\":\"\"", app.Get("/api/UserLogs"));
+            // The password is not kept in the stored properties.
+            Assert.DoesNotContain("123456", File.ReadAllText(Path.Combine(app.DataHome, "AppAviationForm", "properties.json")));
+            // With the server gone the login alerts and can be tried again.
+            app.Run("tap خروج از حساب");
+            await app.Server.StopAsync();
+            s = app.Run("tap LoginBut");
+            Assert.Contains("alert: خطا: Connection refused", s);
+            Assert.DoesNotContain("Loading: running", s);
+            Assert.Contains("alert: خطا", app.Run("tap LoginBut"));
         }
 
         [Fact]
@@ -59,13 +68,18 @@ namespace AppAviationForm.Tests
         }
 
         [Fact]
-        public void ForgotByMailAlertsSuccessForKnownAddressAndErrorForUnknown()
+        public async Task ForgotByMailAlertsSuccessForKnownAddressAndErrorForUnknownOrNoServer()
         {
             using var app = new TestApp();
             Welcome(app);
             Assert.Contains("ForgotByMailPage", app.Run("tap ورود به سامانه", "tap فراموشی رمز عبور"));
             Assert.Contains("alert: تغییر رمز: رمز عبور جدید به ایمیل ثبت شده ارسال شد", app.Run("type Email1 sara@example.com", "tap ارسال رمز جدید"));
             Assert.Contains("alert: خطا: خطا", app.Run("type Email1 nobody@example.com", "tap ارسال رمز جدید"));
+            await app.Server.StopAsync();
+            var s = app.Run("tap ارسال رمز جدید");
+            Assert.Contains("alert: خطا: خطا", s);
+            Assert.DoesNotContain("!! crash", s);
+            Assert.DoesNotContain("disabled", app.Run("tap Email1"));
         }
 
         [Fact]
@@ -88,7 +102,7 @@ namespace AppAviationForm.Tests
         }
 
         [Fact]
-        public void ScannerPostsUserAndTaskPairStartingThenEndingTheTask()
+        public async Task ScannerPostsUserAndTaskPairStartingThenEndingTheTask()
         {
             using var app = new TestApp();
             Welcome(app);
@@ -104,6 +118,10 @@ namespace AppAviationForm.Tests
             s = app.Run("scan T_0034");
             Assert.Contains("alert: بارکد وظیفه: T_0034", s);
             Assert.DoesNotContain("نتیجه ثبت", s);
+            // A user barcode with a letter after its prefix posts as it reads.
+            Assert.Contains("alert: نتیجه ثبت: فعالیت شروع شد", app.Run("scan U_A12"));
+            await app.Server.StopAsync();
+            Assert.Contains("alert: نتیجه ثبت: خطا در ثبت", app.Run("scan U_0012", "scan T_0034"));
         }
 
         [Fact]

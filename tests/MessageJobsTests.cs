@@ -38,7 +38,7 @@ namespace AppAviationForm.Tests
             ((IEnumerable)Shown().FindByName<ListView>("listView4").ItemsSource).Cast<MessageLoopVM>().ToList());
 
         [Fact]
-        public void CartableListsPositionFoldersOpensOneAndExitsToLogin()
+        public async Task CartableListsPositionFoldersOpensOneAndExitsToLogin()
         {
             using var app = new TestApp();
             var s = Cartable(app);
@@ -50,10 +50,16 @@ namespace AppAviationForm.Tests
             Assert.Contains("MainTBL", s);
             Assert.Contains("1. دستور جلسه هماهنگی پرواز | مدیر عامل - علی رضایی", s);
             Assert.Contains("NavigationPage > Login", app.Run("back", "tap خروج"));
+            // With the server gone the cartable stops its spinner.
+            app.Run("type UserName ali", "type Pass 123456", "tap LoginBut");
+            await app.Server.StopAsync();
+            s = app.Run("pick listView2 1");
+            Assert.Contains("KTBL", s);
+            Assert.DoesNotContain("Loading: running", s);
         }
 
         [Fact]
-        public void FolderListsNewestFirstWithReadAndDueColoursAndOpensMessage()
+        public async Task FolderListsNewestFirstWithReadAndDueColoursAndOpensMessage()
         {
             using var app = new TestApp();
             Cartable(app);
@@ -75,6 +81,11 @@ namespace AppAviationForm.Tests
             s = app.Run("back", "pick listy 1", "pick listView4 1");
             Assert.Contains("ViewMessage", s);
             Assert.Contains("لطفاً با مرخصی سه روزه", s);
+            // With the server gone the folder stops its spinner.
+            await app.Server.StopAsync();
+            s = app.Run("back", "back", "pick listy 1");
+            Assert.Contains("MainTBL", s);
+            Assert.DoesNotContain("Loading: running", s);
         }
 
         [Fact]
@@ -111,11 +122,11 @@ namespace AppAviationForm.Tests
             Assert.Contains("MSGAhamiat: (اهمیت) {عادی | مهم | خیلی مهم}", s);
             Assert.Contains("MSGTabaghe: (طبقه بندی) {عادی | محرمانه | سری}", s);
             Assert.Contains("MSGArjah: (فوریت) {عادی | فوری | آنی}", s);
-            Assert.Contains("alert: ارسال: فیلدها را کامل کنید", app.Run("type Subj جلسه فردا", "tap ButtonNewMessage"));
+            Assert.Contains("alert: ارسال: فیلدها را کامل کنید", app.Run("type Subj جلسه فردا & پرواز", "tap ButtonNewMessage"));
             // No recipient yet: the server refuses it and the fields stay.
             s = app.Run("type Body ساعت ده", "tap ButtonNewMessage");
             Assert.Contains("alert: ارسال: خطا", s);
-            Assert.Contains("Subj: جلسه فردا", s);
+            Assert.Contains("Subj: جلسه فردا & پرواز", s);
             s = app.Run("tap SendTo");
             Assert.Contains("popup Semat_PerssonPageM", s);
             Assert.Contains("3. مدیر مالی - سارا محمدی", s);
@@ -131,9 +142,11 @@ namespace AppAviationForm.Tests
             Assert.Contains("Subj: (موضوع)", s);
             Assert.Contains("Body: (متن پیام)", s);
             var row = JArray.Parse(app.Get("/api/MainTBLJson?TBLSematID=9"))[0];
-            Assert.Equal("جلسه فردا", (string)row["Subj"]);
+            Assert.Equal("جلسه فردا & پرواز", (string)row["Subj"]);
             Assert.Equal("مدیر عامل - علی رضایی", (string)row["Sender"]);
             Assert.Equal(";3;", (string)row["SendToID"]);
+            // The copy recipient (position 5) receives it too.
+            Assert.Equal("جلسه فردا & پرواز", (string)JArray.Parse(app.Get("/api/MainTBLJson?TBLSematID=17"))[0]["Subj"]);
         }
 
         [Fact]
@@ -174,11 +187,10 @@ namespace AppAviationForm.Tests
             s = app.Run("type SearchGoodCategory O'Neil");
             Assert.Contains("SearchGoodCategoryCount: 1\n", s);
             Assert.Contains("1. کارشناس فنی | جان O'Neil", s);
-            // From the six heads: page 2 of 50 (ids 10 to 1) is added after them; page 3 is empty.
+            // The six heads are all of level 1, so further pages of level 1 add nothing.
             s = app.Run("menu", "pick MenuList 5", "more flowListView1", "more flowListView1");
-            Assert.Contains("flowListView1: 16 rows", s);
-            Assert.Contains("6. مدیر بازرگانی | نرگس کاظمی\n  7. کارشناس منابع انسانی | حمید احمدی", s);
-            Assert.Contains("16. مدیر عامل | علی رضایی", s);
+            Assert.Contains("flowListView1: 6 rows", s);
+            Assert.Contains("6. مدیر بازرگانی | نرگس کاظمی\n", s);
             s = app.Run("pick flowListView1 1");
             Assert.Contains("flowListView1: 9 rows", s);
             Assert.Contains("1. کاردان دفتر مدیرعامل | محمد حسینی", s);
@@ -211,7 +223,7 @@ namespace AppAviationForm.Tests
         }
 
         [Fact]
-        public void DownloadHelpersReportProgressAndStoreArchive()
+        public async Task DownloadHelpersReportProgressAndStoreArchive()
         {
             using var app = new TestApp();
             app.Start();
@@ -222,12 +234,19 @@ namespace AppAviationForm.Tests
             Assert.All(sink.All, p => Assert.Equal(6144, p.TotalBytes));
             Assert.True(sink.All.Last().IsFinished);
             Assert.Contains("popup DownloadNewVerPage", app.Run("back"));
-            Platform.Ui.Invoke(() => ((DownloadNewVerPage)PopupNavigation.PopupStack.Last()).CreateDownloadTask1(url));
+            var archive = "http://peyk.vendor.example/UploadFiles/Apps/com.example.AppAviationForm.rar";
+            Platform.Ui.Invoke(() => ((DownloadNewVerPage)PopupNavigation.PopupStack.Last()).CreateDownloadTask1(archive));
             Assert.StartsWith("== RootPage > NavigationPage > WelcomePage", app.Run(""));
-            var file = Path.Combine(app.DataHome, "Documents", "downloaded.png");
+            var file = Path.Combine(app.DataHome, "Documents", "com.example.AppAviationForm.rar");
             var bytes = File.ReadAllBytes(file);
             Assert.Equal(5120, bytes.Length);
             Assert.Equal("PK", System.Text.Encoding.ASCII.GetString(bytes, 0, 2));
+            // A failed download alerts.
+            await app.Server.StopAsync();
+            Platform.Ui.Invoke(() => new DownloadNewVerPage().CreateDownloadTask1(archive));
+            var s = app.Run("");
+            Assert.Contains("alert: خطا: خطا در دریافت", s);
+            Assert.DoesNotContain("!! crash", s);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -30,7 +31,7 @@ namespace AppAviationForm.Controls
         /// </summary>
         public async Task<string> GetApiDataWithParamNumber(string ApiName, string ParamTXT)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string FinalSTR = App.TargetUrlH + "://" + App.TargetUrl + "/api/" + ApiName + ParamTXT;
@@ -46,7 +47,7 @@ namespace AppAviationForm.Controls
 
         public async Task<string> GetApiDataWithParam(string ApiName, string ParamTXT)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 // Throws KeyNotFoundException if "TargetUrl" was never stored; the catch turns
@@ -64,7 +65,7 @@ namespace AppAviationForm.Controls
 
         public async Task<string> GetApiDataEqual(string ApiName, string FieldName, string FieldValue)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -83,7 +84,7 @@ namespace AppAviationForm.Controls
         }
         public async Task<string> GetApiDataEqualint(string ApiName, string FieldName, string FieldValue)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -108,7 +109,7 @@ namespace AppAviationForm.Controls
         /// </summary>
         public async Task<string> GetApiDataSingle(string ApiName, int id)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -132,15 +133,16 @@ namespace AppAviationForm.Controls
             }
         }
         /// <summary>
-        /// Coordinates are long, so any fractional degrees are lost before they are sent.
+        /// Coordinates keep their fractional degrees and are sent with a '.' decimal point,
+        /// whatever the phone's culture.
         /// </summary>
-        public async Task<string> GetApiDataWithDistanc(string ApiName, long CurLatitude, long CurLongitude)
+        public async Task<string> GetApiDataWithDistanc(string ApiName, double CurLatitude, double CurLongitude)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + "?CurLatitude=" + CurLatitude + "&CurLongitude=" + CurLongitude);
+                var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + "?CurLatitude=" + CurLatitude.ToString(CultureInfo.InvariantCulture) + "&CurLongitude=" + CurLongitude.ToString(CultureInfo.InvariantCulture));
                 return response.ToString();
             }
             catch (Exception e1)
@@ -155,7 +157,7 @@ namespace AppAviationForm.Controls
         /// </summary>
         public async Task<string> PutApiData(string ApiName)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -176,7 +178,7 @@ namespace AppAviationForm.Controls
         /// </summary>
         public async Task<string> PostApiData(string ApiName)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -193,7 +195,7 @@ namespace AppAviationForm.Controls
 
         public async Task<string> GetApiData(string ApiName)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -220,7 +222,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -243,7 +245,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -268,7 +270,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -298,7 +300,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -334,7 +336,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -360,7 +362,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -397,7 +399,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {
@@ -433,7 +435,7 @@ namespace AppAviationForm.Controls
 
             string p1 = ((page - 1) * pageSize).ToString();
             string p2 = pageSize.ToString();
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
 
             try
             {

@@ -64,18 +64,23 @@ namespace AppAviationForm.Pages
         public int CreateDownloadTask1(string urlToDownload)
         {
             WebClient webClient = new WebClient();
-            webClient.UploadProgressChanged += new UploadProgressChangedEventHandler(WebClientUploadProgressChanged);
+            webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(WebClientUploadProgressChanged);
             webClient.DownloadDataCompleted += new DownloadDataCompletedEventHandler(WebClient_DownloadDataCompleted);
-            webClient.DownloadDataAsync(new Uri("http://peyk.vendor.example/UploadFiles/Apps/com.example.AppAviationForm.rar"));
+            webClient.DownloadDataAsync(new Uri(urlToDownload), urlToDownload);
 
             return 0;
         }
 
         public static async void WebClient_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                await Application.Current.MainPage.DisplayAlert("خطا", "خطا در دریافت", "بستن");
+                return;
+            }
             byte[] bytes = e.Result;
             string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-            string localFilename = "downloaded.png";
+            string localFilename = System.IO.Path.GetFileName(new Uri((string)e.UserState).LocalPath);
             string localPath = System.IO.Path.Combine(documentsPath, localFilename);
             System.IO.File.WriteAllBytes(localPath, bytes);
 
@@ -86,12 +91,12 @@ namespace AppAviationForm.Pages
         {
             int receivedBytes = 0;
             int totalBytes = 0;
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
             using (var stream = await client.OpenReadTaskAsync(urlToDownload)) //شروع دانلود فایل
             {
                 // محتوای فایل و خواندن بصورت تکه تکه
                 var buffer = new byte[4096];
-                totalBytes = int.Parse(client.ResponseHeaders[HttpResponseHeader.ContentLength]);
+                int.TryParse(client.ResponseHeaders[HttpResponseHeader.ContentLength], out totalBytes);
                 while (true)
                 {
 
@@ -112,9 +117,9 @@ namespace AppAviationForm.Pages
             return receivedBytes;
         }
 
-        public async void WebClientUploadProgressChanged(object sender, UploadProgressChangedEventArgs e)
+        public async void WebClientUploadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            progress1.Progress += e.ProgressPercentage;
+            progress1.Progress = e.ProgressPercentage / 100.0;
         }
 
         private async void Later_Clicked(object sender, EventArgs e)

@@ -63,11 +63,11 @@ namespace AppAviationForm.Pages
                         {
                             foundation.IsDuDay = true;
                         }
-                        if (foundation.DuDate < DT)
+                        if (foundation.DuDate < DT.Date)
                         {
                             foundation.DuDateColor = "Red";
                         }
-                        else if (foundation.DuDate == DT)
+                        else if (foundation.DuDate?.Date == DT.Date)
                         {
                             foundation.DuDateColor = "Yellow";
                         }
@@ -89,12 +89,13 @@ namespace AppAviationForm.Pages
                     var Err = ex;
                     var Err1 = Err.ToString();
                     Err1 = null;
+                    await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
                 }
             }
         }
         public async Task<string> GetFoundations(int Semat_PerssonID, int TBLSematID, int page, string SearchString)
         {
-            var client = new HttpClient();
+            using var client = new HttpClient();
             try
             {
                 //هسته آدرس
@@ -105,10 +106,6 @@ namespace AppAviationForm.Pages
                     "&page=" + page +
                     "&SearchString=" + SearchString;
                 var response = await client.GetStringAsync(FinalStr); //دسترسی به آدرس وب
-                LoadingArea.IsVisible = false;
-                Loading.IsEnabled = false;
-                Loading.IsRunning = false;
-                Loading.IsVisible = false;
                 return response.ToString();
             }
             catch (Exception ex)
@@ -116,6 +113,13 @@ namespace AppAviationForm.Pages
                 var Err = ex;
                 var Err1 = Err.Message;
                 return null;
+            }
+            finally
+            {
+                LoadingArea.IsVisible = false;
+                Loading.IsEnabled = false;
+                Loading.IsRunning = false;
+                Loading.IsVisible = false;
             }
         }
 

@@ -44,6 +44,7 @@ namespace AppAviationForm.Views
                 catch (Exception ex)
                 {
                     String res = ex.ToString();
+                    await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
                 }
             }
         }
@@ -63,22 +64,25 @@ namespace AppAviationForm.Views
         }
         public async Task<string> GetFoundations(int Semat_PerssonID)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 String TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 string FinalStr = "http://" + TargetIP + "/api/KTBLJson?"+"Semat_PerssonID=" + Semat_PerssonID;
                 var response =await client.GetStringAsync(FinalStr);
-                LoadingArea.IsVisible = false;
-                Loading.IsEnabled = false;
-                Loading.IsRunning = false;
-                Loading.IsVisible = false;
                 return response.ToString();
             }
             catch (Exception e)
             {
                 string s=e.Message;
                 return null;
+            }
+            finally
+            {
+                LoadingArea.IsVisible = false;
+                Loading.IsEnabled = false;
+                Loading.IsRunning = false;
+                Loading.IsVisible = false;
             }
         }
 

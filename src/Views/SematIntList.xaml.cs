@@ -48,7 +48,7 @@ namespace AppAviationForm.Views
             HttpClient client = new HttpClient();
             try
             {
-                String TargetIP= Application.Current.Properties["TargetUrl"].ToString();
+                String TargetIP= App.TargetUrl;
                 HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, "http://"+TargetIP+"/Account/LogOffExt");
                 HttpResponseMessage response = await client.SendAsync(request);
                 return response.ReasonPhrase.ToString();
@@ -70,6 +70,7 @@ namespace AppAviationForm.Views
             catch (Exception ex)
             {
                 String s = ex.ToString();
+                await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
         async void GetLogOffExtCall()

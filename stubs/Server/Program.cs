@@ -136,11 +136,15 @@ public static class ServerApp
 
         app.MapPost("/api/NewMessageMobile", (HttpRequest r) =>
         {
-            var to = Q(r, "SendToID").Split(';', ',').Select(x => int.TryParse(x, out var v) ? s.Holder(v) : null).Where(h => h != null).Select(h => h.Id).ToList();
+            List<int> Ids(string k) => Q(r, k).Split(';', ',').Select(x => int.TryParse(x, out var v) ? s.Holder(v) : null).Where(h => h != null).Select(h => h.Id).ToList();
+            var to = Ids("SendToID");
             var from = s.Holder(QI(r, "Semat_PerssonID") ?? 0);
             if (to.Count == 0) return Results.BadRequest(new { Message = "گیرنده‌ای انتخاب نشده است" });
             if (from == null) return Results.BadRequest(new { Message = "فرستنده نامعتبر است" });
             var m = s.Send(from.Id, to, Q(r, "Subj"), Q(r, "Body"), null, null, null, Q(r, "SendTo") is var st && st != "" ? st : null);
+            // The copy recipients get a delivery too, outside the message's SendToID.
+            foreach (var c in Ids("SendTo_CCID").Except(to))
+                s.Loops.Add(new Loop { Id = s.Loops.Count + 1, MsgId = m.Id, HolderId = c, Created = m.Created });
             return Json(new { MessageID = m.Id, m.SendTo, m.SendToID });
         });
 

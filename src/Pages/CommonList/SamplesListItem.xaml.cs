@@ -24,25 +24,30 @@ namespace AppAviationForm.Pages.CommonList
 
             HttpClient httpClient = new HttpClient();
 
-            try
+            GetTBLSemats();
+
+            async void GetTBLSemats()
             {
-                targeturl = Application.Current.Properties["TargetUrl"].ToString();
-                var url11 = "http://" + targeturl + "/api/KTBLJson?Semat_PerssonID=" + Semat_PerssonID;
-
-                var userJson = httpClient.GetStringAsync(url11);
-                string response = userJson.Result.ToString();
-                var items1 = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(response);
-
-                foreach (TBLSematVM item in items1)
+                try
                 {
-                    item.IconText = "http://" + targeturl + "/Images/fontawesome/" + item.IconText;
-                }
+                    targeturl = Application.Current.Properties["TargetUrl"].ToString();
+                    var url11 = "http://" + targeturl + "/api/KTBLJson?Semat_PerssonID=" + Semat_PerssonID;
 
-                List_IN.ItemsSource = items1;
-            }
-            catch (Exception ex)
-            {
-                var strMessage = ex.Message;
+                    var userJson = httpClient.GetStringAsync(url11);
+                    string response = (await userJson).ToString();
+                    var items1 = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(response);
+
+                    foreach (TBLSematVM item in items1)
+                    {
+                        item.IconText = "http://" + targeturl + "/Images/fontawesome/" + item.IconText;
+                    }
+
+                    List_IN.ItemsSource = items1;
+                }
+                catch (Exception ex)
+                {
+                    var strMessage = ex.Message;
+                }
             }
            
         }

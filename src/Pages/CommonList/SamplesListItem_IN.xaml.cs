@@ -32,23 +32,28 @@ namespace AppAviationForm.Pages.CommonList
 
             HttpClient client = new HttpClient();
 
-            try
-            {
-                var uri = "http://" + App.TargetUrl + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=MessageLoop";
-                var previous_response = client.GetStringAsync(uri);
-                var json = previous_response.Result.ToString();
-                var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+            GetTBLSemats();
 
-                foreach (var item in TBLSemats)
+            async void GetTBLSemats()
+            {
+                try
                 {
-                    item.IconText = "http://" + App.TargetUrl + "/Images/fontawesome/" + item.IconText;
-                }
+                    var uri = "http://" + App.TargetUrl + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=MessageLoop";
+                    var previous_response = client.GetStringAsync(uri);
+                    var json = (await previous_response).ToString();
+                    var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
 
-                flowListView2.FlowItemsSource = TBLSemats.ToList();
-            }
-            catch (Exception ex)
-            {
-                var ss = ex.Message;
+                    foreach (var item in TBLSemats)
+                    {
+                        item.IconText = "http://" + App.TargetUrl + "/Images/fontawesome/" + item.IconText;
+                    }
+
+                    flowListView2.FlowItemsSource = TBLSemats.ToList();
+                }
+                catch (Exception ex)
+                {
+                    var ss = ex.Message;
+                }
             }
 
         }

@@ -23,26 +23,31 @@ namespace AppAviationForm.Pages.CommonList
 
             HttpClient client = new HttpClient();
 
-            try
+            GetTBLSemats();
+
+            async void GetTBLSemats()
             {
-                var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
-
-                var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&IconText=IN_Arc";
-                var previous_response = client.GetStringAsync(uri);
-                var json = previous_response.Result.ToString();
-                var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
-
-                foreach (var item in TBLSemats)
+                try
                 {
-                    item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                    var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+
+                    var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&IconText=IN_Arc";
+                    var previous_response = client.GetStringAsync(uri);
+                    var json = (await previous_response).ToString();
+                    var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+
+                    foreach (var item in TBLSemats)
+                    {
+                        item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                    }
+
+                    ListContent.ItemsSource = TBLSemats;
+
                 }
-
-                ListContent.ItemsSource = TBLSemats;
-
-            }
-            catch (Exception ex)
-            {
-                var ss = ex.Message;
+                catch (Exception ex)
+                {
+                    var ss = ex.Message;
+                }
             }
 
 

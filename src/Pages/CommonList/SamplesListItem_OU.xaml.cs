@@ -35,25 +35,30 @@ namespace AppAviationForm.Pages.CommonList
 
             HttpClient client = new HttpClient();
 
-            try
-            {
-                var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
-                var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=Message";
-                var previous_response = client.GetStringAsync(uri);
-                var json = previous_response.Result.ToString();
-                var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+            GetTBLSemats();
 
-                foreach (var item in TBLSemats)
+            async void GetTBLSemats()
+            {
+                try
                 {
-                    item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                    var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
+                    var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=Message";
+                    var previous_response = client.GetStringAsync(uri);
+                    var json = (await previous_response).ToString();
+                    var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
+
+                    foreach (var item in TBLSemats)
+                    {
+                        item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                    }
+
+                    flowListView2.FlowItemsSource = TBLSemats.ToList();
+
                 }
-
-                flowListView2.FlowItemsSource = TBLSemats.ToList();
-
-            }
-            catch (Exception ex)
-            {
-                var ss = ex.Message;
+                catch (Exception ex)
+                {
+                    var ss = ex.Message;
+                }
             }
 
 

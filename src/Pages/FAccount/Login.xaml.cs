@@ -67,20 +67,25 @@ namespace AppAviationForm.Pages.FAccount
                 Content = new FormUrlEncodedContent(keyValues)
             };
 
-            var client = new HttpClient();
-            var response = await client.SendAsync(request);
-            var result1 = response.ToString();
+            string status;
+            try
+            {
+                var client = new HttpClient();
+                var response = await client.SendAsync(request);
+                var result1 = response.ToString();
 
-            var content = await response.Content.ReadAsStringAsync();
-            var userData = JsonConvert.DeserializeObject<AppAutomationForm.ResultLogin>(content);
-            var status = userData.status;
+                var content = await response.Content.ReadAsStringAsync();
+                var userData = JsonConvert.DeserializeObject<AppAutomationForm.ResultLogin>(content);
+                status = userData.status;
+            }
+            catch (Exception ex)
+            {
+                status = ex.Message;
+            }
 
             if (status == "")
             {
                 Application.Current.Properties["UserName"] = userName;
-                await Application.Current.SavePropertiesAsync();
-
-                Application.Current.Properties["Password"] = password;
                 await Application.Current.SavePropertiesAsync();
 
                 Application.Current.Properties["IsLogin"] = "1";
@@ -110,23 +115,30 @@ namespace AppAviationForm.Pages.FAccount
 
         private async void SubmitUserLog(string tmp1,string UserName)
         {
-            var CurDevice = CrossDeviceInfo.Current;
+            try
+            {
+                var CurDevice = CrossDeviceInfo.Current;
 
-            string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-            string Url = App.TargetUrlH + "://" + TargetIP + "/api/UserLogs";
+                string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
+                string Url = App.TargetUrlH + "://" + TargetIP + "/api/UserLogs";
 
-            UserLog NewRec = new UserLog();
-            NewRec.CreatedDate = DateTime.Now;
-            NewRec.DeviceSerialNo = CurDevice.Id;
-            NewRec.DeviceIMEI = CurDevice.Model; 
-            NewRec.UserName = UserName;
-            NewRec.TokenFCM = tmp1;
+                UserLog NewRec = new UserLog();
+                NewRec.CreatedDate = DateTime.Now;
+                NewRec.DeviceSerialNo = CurDevice.Id;
+                NewRec.DeviceIMEI = CurDevice.Model; 
+                NewRec.UserName = UserName;
+                NewRec.TokenFCM = tmp1;
 
-            string json = JsonConvert.SerializeObject(NewRec);
-            HttpContent content =new StringContent(json, Encoding.UTF8, "application/json");
-            var client = new HttpClient();
-            HttpResponseMessage response = await client.PostAsync(string.Format(Url), content);
-            var contents = await response.Content.ReadAsStringAsync();
+                string json = JsonConvert.SerializeObject(NewRec);
+                HttpContent content =new StringContent(json, Encoding.UTF8, "application/json");
+                var client = new HttpClient();
+                HttpResponseMessage response = await client.PostAsync(string.Format(Url), content);
+                var contents = await response.Content.ReadAsStringAsync();
+            }
+            catch (Exception ex)
+            {
+
+            }
         }
 
         void ToastMessage(string title, string description)

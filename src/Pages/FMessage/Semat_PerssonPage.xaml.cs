@@ -20,6 +20,7 @@ namespace AppAviationForm.Pages.FMessage
         int cntpage = 1;
         Boolean? IsService1 = null;
         StackLayout _PropArea;
+        String FilterSTR = "";
         public Semat_PerssonPage(Boolean? IsService)
         {
             InitializeComponent();
@@ -44,8 +45,9 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsVisible = true;
                 Loading.IsRunning = true;
                 Loading.IsEnabled = true;
-                // Search always covers only categories whose IsService is null, at any level.
-                var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter=IsService eq null and substringof('" + safeName + "', FullName)");
+                // Search covers the page's categories (service ones when IsService is true, else
+                // those whose IsService is null), at any level.
+                var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter=IsService " + (IsService1 == true ? "ne" : "eq") + " null and substringof('" + safeName + "', FullName)");
                 try
                 {
                     product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
@@ -89,8 +91,8 @@ namespace AppAviationForm.Pages.FMessage
             Loading.IsVisible = true;
             Loading.IsRunning = true;
             Loading.IsEnabled = true;
-            String FilterSTR="";
             // Only true selects service categories; both false and null take the goods filter.
+            // The filter is kept for the infinite load, which pages through the same categories.
             if (IsService == true)
             {
                 FilterSTR = "?$filter=IsService ne null and CatLevel eq " + CatLevel;
@@ -117,6 +119,7 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
                 var ddd = e.ToString();
+                await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
 
@@ -151,10 +154,11 @@ namespace AppAviationForm.Pages.FMessage
         }
         protected virtual async Task LoadMoreAsync()
         {
-            var oldTotal = product.Count();
-            // cntpage starts at 1, so the first scroll asks for page 2, with 50 items per page.
+            var oldTotal = product?.Count();
+            // cntpage starts at 1, so the first scroll asks for page 2, with 50 items per page,
+            // newest first, of the categories LoadData filtered.
             cntpage = cntpage + 1;
-            var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
+            var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", FilterSTR + "&$skip=" + (cntpage - 1) * 50 + "&$top=50&$orderby=id desc");
             try
             {
                 // The fetched page is added after the oldTotal rows already shown, and the command
@@ -165,6 +169,7 @@ namespace AppAviationForm.Pages.FMessage
             catch (Exception e)
             {
                 var ddd = e.ToString();
+                await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
             // Reset after success or failure alike, so the list can start another infinite load.
             flowListView1.FlowIsLoadingInfinite = false;

@@ -142,6 +142,7 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsEnabled = false;
 
                 var tmp1 = e1.ToString();
+                await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
 
@@ -177,14 +178,14 @@ namespace AppAviationForm.Pages.FMessage
 
         protected virtual async Task LoadMoreAsync()
         {
-            var oldTotal = product.Count();
+            var oldTotal = product?.Count();
 
             cntpage++;
             var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
 
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                product.AddRange(JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString()));
                 flowListView1.FlowItemsSource = product.ToList();
             }
             catch (Exception e1)

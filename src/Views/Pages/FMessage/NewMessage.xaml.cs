@@ -3,6 +3,7 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -56,36 +57,36 @@ namespace AppAviationForm.Views.Pages.FMessage
             await PopupNavigation.PushAsync(Semat_PerssonPageMPage);
         }
 
-        public void fillDropdown()
+        public async void fillDropdown()
         {
 
             try
             { 
-                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>(GetMSGAhamiat().ToString());
+                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>((await GetMSGAhamiat()).ToString());
 
                     MSGAhamiat.ItemsSource = items;
 
-                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>(GetMSGTabaghe().ToString());
+                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>((await GetMSGTabaghe()).ToString());
 
                     MSGTabaghe.ItemsSource = items2;
 
-                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>(GetMSGArjah().ToString());
+                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>((await GetMSGArjah()).ToString());
 
                     MSGArjah.ItemsSource = items3;
 
             }
             catch (System.Exception)
             {
-
+                await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
 
             }
         }
-        public String GetMSGAhamiat()
+        public async Task<String> GetMSGAhamiat()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
-                string response = client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGAhamiats").Result;
+                string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGAhamiats");
                 return response.ToString();
             }
             catch (Exception e1)
@@ -94,12 +95,12 @@ namespace AppAviationForm.Views.Pages.FMessage
                 return null;
             }
         }
-        public String GetMSGTabaghe()
+        public async Task<String> GetMSGTabaghe()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
-                string response = client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGTabaghes").Result;
+                string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGTabaghes");
                 return response.ToString();
             }
             catch (Exception e1)
@@ -108,12 +109,12 @@ namespace AppAviationForm.Views.Pages.FMessage
                 return null;
             }
         }
-        public String GetMSGArjah()
+        public async Task<String> GetMSGArjah()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
-                string response = client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGArjahs").Result;
+                string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGArjahs");
                 return response.ToString();
             }
             catch (Exception e1)
@@ -165,7 +166,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             Xamarin.Forms.Application.Current.MainPage = new NavigationPage(new GetMessageContent());
         }
 
-        private void ButtonNewMessage_Clicked(object sender, EventArgs e)
+        private async void ButtonNewMessage_Clicked(object sender, EventArgs e)
         {
             this.ButtonNewMessage.IsEnabled = false;
             if (Subj.Text == null || Body.Text == null)
@@ -177,7 +178,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             {
                 var Subj1 = Subj.Text;
                 var Body1 = this.Body.Text;
-                var PostStatus = PostNewMessage(RespondTypeID1, this.SendTo.Text, this.SendToID.Text, Subj1, Body1);
+                var PostStatus = await PostNewMessage(RespondTypeID1, this.SendTo.Text, this.SendToID.Text, this.SendTo_CC.Text, this.SendTo_CCID.Text, Subj1, Body1);
                 if (PostStatus == "OK")
                 {
                     this.ButtonNewMessage.IsEnabled = true;
@@ -192,9 +193,9 @@ namespace AppAviationForm.Views.Pages.FMessage
                 }
             }
         }
-        public String PostNewMessage(int? RespondTypeID, String SendTo, String SendToID, String Subj, String Body)
+        public async Task<String> PostNewMessage(int? RespondTypeID, String SendTo, String SendToID, String SendTo_CC, String SendTo_CCID, String Subj, String Body)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
@@ -205,15 +206,17 @@ namespace AppAviationForm.Views.Pages.FMessage
                 var urlParameters =
                 "?RespondTypeID=" + RespondTypeID +
                 "&MessageINTEXTTypeID=" + 1 +
-                "&Subj=" + Subj +
-                "&Body=" + Body +
-                "&SendTo=" + SendTo +
-                "&SendToID=" + SendToID +
+                "&Subj=" + Uri.EscapeDataString(Subj) +
+                "&Body=" + Uri.EscapeDataString(Body) +
+                "&SendTo=" + Uri.EscapeDataString(SendTo ?? "") +
+                "&SendToID=" + Uri.EscapeDataString(SendToID ?? "") +
+                "&SendTo_CC=" + Uri.EscapeDataString(SendTo_CC ?? "") +
+                "&SendTo_CCID=" + Uri.EscapeDataString(SendTo_CCID ?? "") +
                 "&Semat_PerssonID=" + Semat_PerssonID +
-                "&UserName=" + UserName;
+                "&UserName=" + Uri.EscapeDataString(UserName);
 
                 string FinalStr = "http://" + TargetIP + "/api/NewMessageMobile" + urlParameters;
-                var result = client.PostAsync(FinalStr, null).Result;
+                var result = await client.PostAsync(FinalStr, null);
                 return result.ReasonPhrase.ToString();
             }
             catch (Exception e1)

@@ -37,7 +37,7 @@ namespace AppAviationForm.Views.Pages.FMessage
   
         public async Task<string> GetFoundations(long? MessageID , long? MessageLoopID , int TBLSematID , int Semat_PerssonID)
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
