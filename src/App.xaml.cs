@@ -190,7 +190,7 @@ namespace AppAviationForm
             }
         }
 
-        async void SubmitUserLog(System.String tmp1, System.String UserName)
+        async void SubmitUserLog(System.String token, System.String UserName)
         {
             try
             {
@@ -202,7 +202,7 @@ namespace AppAviationForm
                 NewRec.DeviceSerialNo = CurDevice.Id;
                 NewRec.DeviceIMEI = CurDevice.Model;
                 NewRec.UserName = UserName;
-                NewRec.TokenFCM = tmp1;
+                NewRec.TokenFCM = token;
                 var json = JsonConvert.SerializeObject(NewRec);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 HttpClient client = new HttpClient();

@@ -39,8 +39,8 @@ namespace AppAviationForm
             string ReadBarCode = result.Text;
             if (ReadBarCode.Length>2)
             {
-                String Fb = ReadBarCode.Substring(0, 2);
-                if ((Fb == "U_")&&(App.U_BarCode==""))
+                String prefix = ReadBarCode.Substring(0, 2);
+                if ((prefix == "U_")&&(App.U_BarCode==""))
                 {
                     App.U_BarCode = ReadBarCode.Replace("U_", "");
                     Device.BeginInvokeOnMainThread(async () =>
@@ -49,7 +49,7 @@ namespace AppAviationForm
                     });
                     CheckStartServer();
                 }
-                if ((Fb == "T_") && (App.T_BarCode == ""))
+                if ((prefix == "T_") && (App.T_BarCode == ""))
                 {
                     App.T_BarCode = ReadBarCode.Replace("T_", "");
                     Device.BeginInvokeOnMainThread(async () =>

@@ -47,9 +47,9 @@ namespace AppAviationForm
                 var numversion = splitIntoVersion.Split('=');
                 var version = numversion[1];
                 string CurrentVersion = version;
-                string objectmasteritem = await GeneralCode.GetApiData("AppMobilesByAppName?AppName=AUT");
-                var _Pic = Newtonsoft.Json.JsonConvert.DeserializeObject<AppAviationForm.AppMobile>(objectmasteritem.ToString());
-                string ServerVersion = _Pic.AndroidVer;
+                string response = await GeneralCode.GetApiData("AppMobilesByAppName?AppName=AUT");
+                var appMobile = Newtonsoft.Json.JsonConvert.DeserializeObject<AppAviationForm.AppMobile>(response.ToString());
+                string ServerVersion = appMobile.AndroidVer;
                 // Plain string comparison: any mismatch, older or newer, offers the download.
                 if (CurrentVersion != ServerVersion)
                 {

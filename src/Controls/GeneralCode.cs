@@ -113,8 +113,8 @@ namespace AppAviationForm.Controls
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                string sss = App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + "/" + id;
-                var response = await client.GetAsync(sss);
+                string FinalSTR = App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + "/" + id;
+                var response = await client.GetAsync(FinalSTR);
                 
                 if (response.IsSuccessStatusCode)
                 {

@@ -64,7 +64,7 @@ namespace AppAviationForm.Pages
         public int CreateDownloadTask1(string urlToDownload)
         {
             WebClient webClient = new WebClient();
-            webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(WebClientUploadProgressChanged);
+            webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(WebClientDownloadProgressChanged);
             webClient.DownloadDataCompleted += new DownloadDataCompletedEventHandler(WebClient_DownloadDataCompleted);
             webClient.DownloadDataAsync(new Uri(urlToDownload), urlToDownload);
 
@@ -117,7 +117,7 @@ namespace AppAviationForm.Pages
             return receivedBytes;
         }
 
-        public async void WebClientUploadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
+        public async void WebClientDownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             progress1.Progress = e.ProgressPercentage / 100.0;
         }

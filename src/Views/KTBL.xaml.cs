@@ -21,9 +21,9 @@ namespace AppAviationForm.Views
             {
                 Semat_PerssonID1 = Convert.ToInt32(Application.Current.Properties["SLCSemat_PerssonID"].ToString());
             }
-            LastIndex(Convert.ToInt32(Semat_PerssonID1));
+            GetTBLSemats(Convert.ToInt32(Semat_PerssonID1));
 
-            async void LastIndex(int Semat_PerssonID)
+            async void GetTBLSemats(int Semat_PerssonID)
             {
                 LoadingArea.IsVisible = true;
                 Loading.IsEnabled = true;

@@ -113,7 +113,7 @@ namespace AppAviationForm.Pages.FAccount
             }
         }
 
-        private async void SubmitUserLog(string tmp1,string UserName)
+        private async void SubmitUserLog(string token,string UserName)
         {
             try
             {
@@ -127,7 +127,7 @@ namespace AppAviationForm.Pages.FAccount
                 NewRec.DeviceSerialNo = CurDevice.Id;
                 NewRec.DeviceIMEI = CurDevice.Model; 
                 NewRec.UserName = UserName;
-                NewRec.TokenFCM = tmp1;
+                NewRec.TokenFCM = token;
 
                 string json = JsonConvert.SerializeObject(NewRec);
                 HttpContent content =new StringContent(json, Encoding.UTF8, "application/json");

@@ -34,7 +34,7 @@ namespace AppAviationForm.Pages.FAccount
             base.OnAppearing();
             try
             {
-                BindingContext = await StartLoadSomething(App.UserName);
+                BindingContext = await LoadUser(App.UserName);
             }
             catch (Exception ex)
             {
@@ -44,7 +44,7 @@ namespace AppAviationForm.Pages.FAccount
         public async void aaa(string UserName)
         {
         }
-        private async Task<AspNetUsersVM> StartLoadSomething(string UserName)
+        private async Task<AspNetUsersVM> LoadUser(string UserName)
         {
 
             var client = new HttpClient();
@@ -52,22 +52,22 @@ namespace AppAviationForm.Pages.FAccount
             // here catches it, so it reaches the caller.
             string TargetIP = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
 
-            string sss = App.TargetUrlH + "://" + TargetIP + "/api/AspNetUserSingle?UserName=" + UserName;
+            string Url = App.TargetUrlH + "://" + TargetIP + "/api/AspNetUserSingle?UserName=" + UserName;
 
-            var response = await client.GetStringAsync(sss);
+            var response = await client.GetStringAsync(Url);
 
-            AspNetUsersVM aa = JsonConvert.DeserializeObject<AspNetUsersVM>(response.ToString());
+            AspNetUsersVM user = JsonConvert.DeserializeObject<AspNetUsersVM>(response.ToString());
 
 
-            if (aa.ImageUrl != null)
+            if (user.ImageUrl != null)
             {
-                aa.ImageUrl = App.TargetUrlH + "://" + TargetIP + aa.ImageUrl;
+                user.ImageUrl = App.TargetUrlH + "://" + TargetIP + user.ImageUrl;
             }
             else
             {
-                aa.ImageUrl = App.TargetUrlH + "://" + TargetIP + "/Images/user.png";
+                user.ImageUrl = App.TargetUrlH + "://" + TargetIP + "/Images/user.png";
             }
-            return aa;
+            return user;
         }
 
         private async void BTNUpdateProfile_Clicked(object sender, EventArgs e)
@@ -90,10 +90,10 @@ namespace AppAviationForm.Pages.FAccount
                 await DisplayAlert("خطا", "نام جهت نمایش را وارد کنید ", "تائید");
                 return;
             }
-            string sss = await SubmitUserProfile(UserName.Text, FirstName.Text, LastName.Text, NicName.Text);
+            string result = await SubmitUserProfile(UserName.Text, FirstName.Text, LastName.Text, NicName.Text);
             // An empty response body, or "Error" when the request failed, counts as failure. Any
             // other text shows the success alert and returns to the root page.
-            if (sss != "" && sss != "Error")
+            if (result != "" && result != "Error")
             {
                 await DisplayAlert("تائید", "پروفایل ثبت شد ", "OK");
                 await Navigation.PopToRootAsync();

@@ -17,7 +17,7 @@ namespace AppAviationForm.Views.Pages.FMessage
         int Semat_PerssonID = 0;
         long? MessageID1 = 0;
         long? MessageLoopID1 = 0;
-        String tmp4 = "";
+        String AttachUrl = "";
         public ViewMessage(long? MessageID, long? MessageLoopID, int TBLSematID1, int Semat_PerssonID1)
         {
             TBLSematID = TBLSematID1;
@@ -25,7 +25,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             MessageID1 = MessageID;
             MessageLoopID1 = MessageLoopID;
             InitializeComponent();
-            aab(MessageID1, MessageLoopID1);
+            LoadMessage(MessageID1, MessageLoopID1);
         }
 
         void webviewNavigating(object sender, WebNavigatingEventArgs e)
@@ -100,21 +100,21 @@ namespace AppAviationForm.Views.Pages.FMessage
 
         private async void ShowAttach_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushModalAsync(new WebViewPage(tmp4));
+            await Navigation.PushModalAsync(new WebViewPage(AttachUrl));
 
         }
 
-        private async void aab(long? MessageID1, long? MessageLoopID1)
+        private async void LoadMessage(long? MessageID1, long? MessageLoopID1)
         {
             string items = await GetFoundations(MessageID1,MessageLoopID1, TBLSematID, Semat_PerssonID);
             try { 
              
-                  var product = JsonConvert.DeserializeObject<MessageLoopVM>(items.ToString());
+                  var message = JsonConvert.DeserializeObject<MessageLoopVM>(items.ToString());
 
-                    this.BindingContext = new ViewMessageModel(product);
+                    this.BindingContext = new ViewMessageModel(message);
 
 
-                tmp4 = "http://" + App.TargetUrl + product.MessageAttachesSub.FirstOrDefault().FileContentURL.Replace(".docx", ".html");
+                AttachUrl = "http://" + App.TargetUrl + message.MessageAttachesSub.FirstOrDefault().FileContentURL.Replace(".docx", ".html");
 
             }
             catch (System.Exception e1)
