@@ -47,9 +47,7 @@ namespace AppAviationForm
 
                 using var httpClient = new HttpClient();
 
-                var myTask = httpClient.SendAsync(request);
-
-                response = await myTask;
+                response = await httpClient.SendAsync(request);
             }
             catch (Exception ex)
             {

@@ -127,7 +127,6 @@ namespace AppAviationForm
                 }
                 catch (Exception ex)
                 {
-                    System.String strerror = ex.Message;
 
                     return null;
                 }

@@ -39,14 +39,12 @@ namespace AppAviationForm
             // Any failure in the request or parsing is swallowed and no popup is shown.
             try
             {
-                Version aaod = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 System.Reflection.Assembly assembly = typeof(AboutPage).GetTypeInfo().Assembly;
                 string appnameandversion = assembly.FullName; //get app name and version             
                 var splitString = appnameandversion.Split(',');// split   
                 var splitIntoVersion = splitString[1];
                 var numversion = splitIntoVersion.Split('=');
-                var version = numversion[1];
-                string CurrentVersion = version;
+                string CurrentVersion = numversion[1];
                 string response = await GeneralCode.GetApiData("AppMobilesByAppName?AppName=AUT");
                 var appMobile = Newtonsoft.Json.JsonConvert.DeserializeObject<AppAviationForm.AppMobile>(response.ToString());
                 string ServerVersion = appMobile.AndroidVer;

@@ -40,8 +40,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -58,8 +57,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -78,8 +76,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         public async Task<string> GetApiDataEqualint(string ApiName, string FieldName, string FieldValue)
@@ -98,8 +95,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -128,8 +124,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                var errr = e1.Message;
-                return errr;
+                return e1.Message;
             }
         }
         /// <summary>
@@ -147,8 +142,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         /// <summary>
@@ -167,8 +161,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -188,8 +181,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -205,8 +197,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -234,8 +225,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         public async Task<string> GetTableData(int page, string TableName, int? pageSize)
@@ -259,8 +249,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         public async Task<string> GetTableDataOrderBy(int page, string TableName, int? pageSize, string OrderByType, string OrderByField, string Latitude, string Longitude)
@@ -288,8 +277,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -325,8 +313,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         public async Task<string> GetFoundations(int page, string TableName, int? pageSize)
@@ -350,8 +337,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
 
@@ -385,8 +371,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         /// <summary>
@@ -420,8 +405,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
         /// <summary>
@@ -456,8 +440,7 @@ namespace AppAviationForm.Controls
             }
             catch (Exception e1)
             {
-                string err = e1.Message;
-                return err;
+                return e1.Message;
             }
         }
     }

@@ -36,12 +36,9 @@ namespace AppAviationForm.Pages
                 Loading.IsVisible = true;
                 var Datas = await GetFoundations(Semat_PerssonID1, TBLSematID1, 1, null);
 
-                var Datas1 = Datas;
-                Datas = null;
-
                 try
                 {
-                    var SDat = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<MessageLoopVM>>(Datas1.ToString());
+                    var SDat = JsonConvert.DeserializeObject<System.Collections.Generic.IEnumerable<MessageLoopVM>>(Datas);
 
                     foreach (var foundation in SDat)
                     {
@@ -82,13 +79,9 @@ namespace AppAviationForm.Pages
                     }
                     //نمایش تمام داده های بدست آمده
                     listView4.ItemsSource = SDat.ToList();
-                    SDat = null;
                 }
                 catch (Exception ex)
                 {
-                    var Err = ex;
-                    var Err1 = Err.ToString();
-                    Err1 = null;
                     await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
                 }
             }
@@ -110,8 +103,6 @@ namespace AppAviationForm.Pages
             }
             catch (Exception ex)
             {
-                var Err = ex;
-                var Err1 = Err.Message;
                 return null;
             }
             finally

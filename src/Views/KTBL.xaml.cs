@@ -43,7 +43,6 @@ namespace AppAviationForm.Views
                 }
                 catch (Exception ex)
                 {
-                    String res = ex.ToString();
                     await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
                 }
             }
@@ -74,7 +73,6 @@ namespace AppAviationForm.Views
             }
             catch (Exception e)
             {
-                string s=e.Message;
                 return null;
             }
             finally

@@ -31,7 +31,6 @@ namespace AppAviationForm.Views
             }
             catch (Exception e)
             {
-                string s = e.Message;
                 return null;
             }
         }
@@ -55,7 +54,6 @@ namespace AppAviationForm.Views
             }
             catch (Exception e)
             {
-                string s = e.Message;
                 return null;
             }
         }
@@ -69,7 +67,6 @@ namespace AppAviationForm.Views
             }
             catch (Exception ex)
             {
-                String s = ex.ToString();
                 await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
@@ -85,7 +82,6 @@ namespace AppAviationForm.Views
             }
             catch (Exception ex)
             {
-                String s = ex.ToString();
             }
         }
     }

@@ -15,10 +15,7 @@ namespace AppAviationForm.Pages.CommonList
         {
             InitializeComponent();
 
-            int? Semat_PerssonID;
-            Semat_PerssonID = null;
-
-            Semat_PerssonID = Convert.ToInt32(Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+            int? Semat_PerssonID = Convert.ToInt32(Application.Current.Properties["SLCSemat_PerssonID"].ToString());
 
             var targeturl = Application.Current.Properties["TargetUrl"].ToString();
 
@@ -30,11 +27,9 @@ namespace AppAviationForm.Pages.CommonList
             {
                 try
                 {
-                    targeturl = Application.Current.Properties["TargetUrl"].ToString();
-                    var url11 = "http://" + targeturl + "/api/KTBLJson?Semat_PerssonID=" + Semat_PerssonID;
+                    var url = "http://" + targeturl + "/api/KTBLJson?Semat_PerssonID=" + Semat_PerssonID;
 
-                    var userJson = httpClient.GetStringAsync(url11);
-                    string response = (await userJson).ToString();
+                    string response = await httpClient.GetStringAsync(url);
                     var items1 = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(response);
 
                     foreach (TBLSematVM item in items1)
@@ -46,7 +41,6 @@ namespace AppAviationForm.Pages.CommonList
                 }
                 catch (Exception ex)
                 {
-                    var strMessage = ex.Message;
                 }
             }
            

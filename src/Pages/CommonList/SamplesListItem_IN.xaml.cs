@@ -26,9 +26,7 @@ namespace AppAviationForm.Pages.CommonList
                     await Navigation.PushAsync(new MainTBL(TBLSematID, Convert.ToInt32(Semat_PerssonID)));
             };
 
-            int? _currentSemat_PerssonID;
-            _currentSemat_PerssonID = null;
-            _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+            int? _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
 
             HttpClient client = new HttpClient();
 
@@ -39,8 +37,7 @@ namespace AppAviationForm.Pages.CommonList
                 try
                 {
                     var uri = "http://" + App.TargetUrl + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=MessageLoop";
-                    var previous_response = client.GetStringAsync(uri);
-                    var json = (await previous_response).ToString();
+                    var json = await client.GetStringAsync(uri);
                     var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
 
                     foreach (var item in TBLSemats)
@@ -52,7 +49,6 @@ namespace AppAviationForm.Pages.CommonList
                 }
                 catch (Exception ex)
                 {
-                    var ss = ex.Message;
                 }
             }
 

@@ -28,9 +28,7 @@ namespace AppAviationForm.Pages.CommonList
             };
 
 
-            int? _currentSemat_PerssonID;
-            _currentSemat_PerssonID = null;
-            _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
+            int? _currentSemat_PerssonID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["SLCSemat_PerssonID"].ToString());
             var TargetUrl = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
 
             HttpClient client = new HttpClient();
@@ -41,15 +39,13 @@ namespace AppAviationForm.Pages.CommonList
             {
                 try
                 {
-                    var TargetUrl1 = Xamarin.Forms.Application.Current.Properties["TargetUrl"].ToString();
-                    var uri = "http://" + TargetUrl1 + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=Message";
-                    var previous_response = client.GetStringAsync(uri);
-                    var json = (await previous_response).ToString();
+                    var uri = "http://" + TargetUrl + "/api/KTBLJson?Semat_PerssonID=" + _currentSemat_PerssonID + "&TableName=Message";
+                    var json = await client.GetStringAsync(uri);
                     var TBLSemats = JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(json);
 
                     foreach (var item in TBLSemats)
                     {
-                        item.IconText = "http://" + TargetUrl1 + "/Images/fontawesome/" + item.IconText;
+                        item.IconText = "http://" + TargetUrl + "/Images/fontawesome/" + item.IconText;
                     }
 
                     flowListView2.FlowItemsSource = TBLSemats.ToList();
@@ -57,7 +53,6 @@ namespace AppAviationForm.Pages.CommonList
                 }
                 catch (Exception ex)
                 {
-                    var ss = ex.Message;
                 }
             }
 

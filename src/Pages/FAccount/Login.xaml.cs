@@ -72,7 +72,6 @@ namespace AppAviationForm.Pages.FAccount
             {
                 var client = new HttpClient();
                 var response = await client.SendAsync(request);
-                var result1 = response.ToString();
 
                 var content = await response.Content.ReadAsStringAsync();
                 var userData = JsonConvert.DeserializeObject<AppAutomationForm.ResultLogin>(content);
@@ -151,7 +150,7 @@ namespace AppAviationForm.Pages.FAccount
                     Title = title,
                     Description = description
                 };
-                var result = await notifier.Notify(options);
+                await notifier.Notify(options);
             });
         }
 

@@ -38,7 +38,6 @@ namespace AppAviationForm.Pages.FAccount
             }
             catch (Exception ex)
             {
-                string s = ex.Message;
             }
         }
         public async void aaa(string UserName)

@@ -65,7 +65,6 @@ namespace AppAviationForm.Pages.FMessage
                     Loading.IsVisible = false;
                     Loading.IsRunning = false;
                     Loading.IsEnabled = false;
-                    var ddd = e.ToString();
                 }
             };
 
@@ -118,7 +117,6 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
-                var ddd = e.ToString();
                 await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
@@ -148,27 +146,24 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
-                var ddd = e.ToString();
                 return 0;
             }
         }
         protected virtual async Task LoadMoreAsync()
         {
-            var oldTotal = product?.Count();
             // cntpage starts at 1, so the first scroll asks for page 2, with 50 items per page,
             // newest first, of the categories LoadData filtered.
             cntpage = cntpage + 1;
             var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", FilterSTR + "&$skip=" + (cntpage - 1) * 50 + "&$top=50&$orderby=id desc");
             try
             {
-                // The fetched page is added after the oldTotal rows already shown, and the command
+                // The fetched page is added after the rows already shown, and the command
                 // handler then binds product itself.
                 product.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString()));
                 flowListView1.FlowItemsSource = product.ToList();
             }
             catch (Exception e)
             {
-                var ddd = e.ToString();
                 await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
             // Reset after success or failure alike, so the list can start another infinite load.

@@ -141,7 +141,6 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
 
-                var tmp1 = e1.ToString();
                 await DisplayAlert("خطا", "خطا در دریافت اطلاعات", "بستن");
             }
         }
@@ -170,16 +169,12 @@ namespace AppAviationForm.Pages.FMessage
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
 
-                var tmp1 = e1.ToString();
-
                 return 0;
             }
         }
 
         protected virtual async Task LoadMoreAsync()
         {
-            var oldTotal = product?.Count();
-
             cntpage++;
             var items = await GeneralCode.GetFoundations(cntpage, "GoodCategories", 50);
 
@@ -190,7 +185,6 @@ namespace AppAviationForm.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.ToString();
             }
             flowListView1.FlowIsLoadingInfinite = false;
         }

@@ -91,7 +91,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }
@@ -105,7 +104,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }
@@ -119,7 +117,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }
@@ -136,7 +133,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }
@@ -176,9 +172,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             else
             {
-                var Subj1 = Subj.Text;
-                var Body1 = this.Body.Text;
-                var PostStatus = await PostNewMessage(RespondTypeID1, this.SendTo.Text, this.SendToID.Text, this.SendTo_CC.Text, this.SendTo_CCID.Text, Subj1, Body1);
+                var PostStatus = await PostNewMessage(RespondTypeID1, this.SendTo.Text, this.SendToID.Text, this.SendTo_CC.Text, this.SendTo_CCID.Text, Subj.Text, this.Body.Text);
                 if (PostStatus == "OK")
                 {
                     this.ButtonNewMessage.IsEnabled = true;
@@ -221,7 +215,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }

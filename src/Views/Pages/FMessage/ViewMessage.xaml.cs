@@ -49,7 +49,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (Exception e1)
             {
-                var tmp1 = e1.Message;
                 return null;
             }
         }
@@ -119,7 +118,6 @@ namespace AppAviationForm.Views.Pages.FMessage
             }
             catch (System.Exception e1)
             {
-                var tmp1 = e1.ToString();
 
             }
         }
