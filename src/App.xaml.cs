@@ -206,7 +206,7 @@ namespace AppAviationForm
                 var json = JsonConvert.SerializeObject(NewRec);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 HttpClient client = new HttpClient();
-                var response = await client.PostAsync(string.Format(Url), content);
+                var response = await client.PostAsync(Url, content);
                 var contents = await response.Content.ReadAsStringAsync();
 
             }

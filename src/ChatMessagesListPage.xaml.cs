@@ -20,9 +20,8 @@ namespace AppAviationForm
             foreach (var item in messages)
             {
                 View template;
-                // The casts force reference equality, so only that same User instance counts as
-                // the sender.
-                if ((object)item.From == (object)commonUser)
+                // User has no == of its own, so only that same User instance counts as the sender.
+                if (item.From == commonUser)
                 {
                     template = new ChatLeftMessageItemTemplate();
                 }

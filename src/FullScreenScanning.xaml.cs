@@ -114,15 +114,15 @@ namespace AppAviationForm
         public String PostUserTask(System.String UserName, System.String T_BarCode, System.String U_BarCode)
         {
             
-                using var client = new HttpClient(); ;
+                using var client = new HttpClient();
                 try
                 {
                     var parameters = "?UserName=" + Uri.EscapeDataString(UserName ?? "") + "&T_BarCode=" + Uri.EscapeDataString(T_BarCode ?? "") + "&U_BarCode=" + Uri.EscapeDataString(U_BarCode ?? "");
                     var Url = "http://" + App.TargetUrl + "/api/SubmitUserTask" + parameters;
-                    HttpResponseMessage response = client.PostAsync((Url), null).Result;
+                    HttpResponseMessage response = client.PostAsync(Url, null).Result;
                     string strJson = response.Content.ReadAsStringAsync().Result;
 
-                    return strJson.ToString();
+                    return strJson;
 
                 }
                 catch (Exception ex)

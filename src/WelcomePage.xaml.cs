@@ -46,7 +46,7 @@ namespace AppAviationForm
                 var numversion = splitIntoVersion.Split('=');
                 string CurrentVersion = numversion[1];
                 string response = await GeneralCode.GetApiData("AppMobilesByAppName?AppName=AUT");
-                var appMobile = Newtonsoft.Json.JsonConvert.DeserializeObject<AppAviationForm.AppMobile>(response.ToString());
+                var appMobile = Newtonsoft.Json.JsonConvert.DeserializeObject<AppAviationForm.AppMobile>(response);
                 string ServerVersion = appMobile.AndroidVer;
                 // Plain string comparison: any mismatch, older or newer, offers the download.
                 if (CurrentVersion != ServerVersion)

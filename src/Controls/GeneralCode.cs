@@ -36,7 +36,7 @@ namespace AppAviationForm.Controls
             {
                 string FinalSTR = App.TargetUrlH + "://" + App.TargetUrl + "/api/" + ApiName + ParamTXT;
                 var response = await client.GetStringAsync(FinalSTR);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -53,7 +53,7 @@ namespace AppAviationForm.Controls
                 // that into a returned message.
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + ParamTXT);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -72,7 +72,7 @@ namespace AppAviationForm.Controls
                 string param = "?$filter=" + FieldName + " eq '" + EscapeFilterValue(FieldValue) + "'";
                 string FinalSTR = App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + param;
                 var response = await client.GetStringAsync(FinalSTR);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -91,7 +91,7 @@ namespace AppAviationForm.Controls
                 string param = "?$filter=" + FieldName + " eq " + FieldValue ?? "";
                 string FinalSTR = App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + param;
                 var response = await client.GetStringAsync(FinalSTR);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -138,7 +138,7 @@ namespace AppAviationForm.Controls
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName + "?CurLatitude=" + CurLatitude.ToString(CultureInfo.InvariantCulture) + "&CurLongitude=" + CurLongitude.ToString(CultureInfo.InvariantCulture));
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -193,7 +193,7 @@ namespace AppAviationForm.Controls
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 string FinalSTR = App.TargetUrlH + "://" + TargetIP + "/api/" + ApiName;
                 var response = await client.GetStringAsync(FinalSTR);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -221,7 +221,7 @@ namespace AppAviationForm.Controls
                 // The "?&" leaves an empty first query pair, which the server has to tolerate.
                 string FilterStr = "?&$skip=" + p1 + "&$top=" + p2;
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -245,7 +245,7 @@ namespace AppAviationForm.Controls
                 // parameters without a location.
                 string LanLng = "&Latitude1=&Longitude1=";
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr+ LanLng);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -273,7 +273,7 @@ namespace AppAviationForm.Controls
                 string LanLng = "&Latitude1=" + Latitude + "&Longitude1=" + Longitude;
                 string FinalSTR= App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr + LanLng;
                 var response = await client.GetStringAsync(FinalSTR);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -309,7 +309,7 @@ namespace AppAviationForm.Controls
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -333,7 +333,7 @@ namespace AppAviationForm.Controls
                 // and Longitude1, again sent empty.
                 string LanLng = "&CurLatitude=&CurLongitude=";
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr+ LanLng);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -367,7 +367,7 @@ namespace AppAviationForm.Controls
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr+ LanLng);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -401,7 +401,7 @@ namespace AppAviationForm.Controls
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr + LanLng);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -436,7 +436,7 @@ namespace AppAviationForm.Controls
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {

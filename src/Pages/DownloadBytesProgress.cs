@@ -8,7 +8,7 @@ namespace AppAviationForm.Pages
         {
             get
             {
-                return ((float)BytesReceived / (float)TotalBytes);
+                return ((float)BytesReceived / TotalBytes);
             }
         }
 

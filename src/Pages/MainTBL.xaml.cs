@@ -99,7 +99,7 @@ namespace AppAviationForm.Pages
                     "&page=" + page +
                     "&SearchString=" + SearchString;
                 var response = await client.GetStringAsync(FinalStr); //دسترسی به آدرس وب
-                return response.ToString();
+                return response;
             }
             catch (Exception ex)
             {

@@ -33,7 +33,7 @@ namespace AppAviationForm.Views
                 var Data = await GetFoundations(Convert.ToInt32(Semat_PerssonID1));
                 try
                 {
-                    IEnumerable<TBLSematVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(Data.ToString());
+                    IEnumerable<TBLSematVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(Data);
                     foreach (TBLSematVM element in product)
                     {
                         element.IconText = "http://" + TargetIP + "/Images/fontawesome/" + element.IconText;
@@ -55,7 +55,7 @@ namespace AppAviationForm.Views
             int? Semat_PerssonID1 = item1.Semat_PerssonID;
             if (item1 == null)
                 return;
-            await Navigation.PushAsync(new MainTBL(Convert.ToInt32(TBLSematID1), Convert.ToInt32(Semat_PerssonID1)));
+            await Navigation.PushAsync(new MainTBL(TBLSematID1, Convert.ToInt32(Semat_PerssonID1)));
         }
         public void FlowScrollTo(object item)
         {
@@ -69,7 +69,7 @@ namespace AppAviationForm.Views
                 String TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 string FinalStr = "http://" + TargetIP + "/api/KTBLJson?"+"Semat_PerssonID=" + Semat_PerssonID;
                 var response =await client.GetStringAsync(FinalStr);
-                return response.ToString();
+                return response;
             }
             catch (Exception e)
             {

@@ -27,7 +27,7 @@ namespace AppAviationForm.Views
             try
             {
                 var response =await client.GetStringAsync( "http://" + Application.Current.Properties["TargetUrl"] + "/Admin/UserMobile/SematIntListDataJson?UserName=" +UserName);
-                return response.ToString();
+                return response;
             }
             catch (Exception e)
             {
@@ -50,7 +50,7 @@ namespace AppAviationForm.Views
                 String TargetIP= App.TargetUrl;
                 HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, "http://"+TargetIP+"/Account/LogOffExt");
                 HttpResponseMessage response = await client.SendAsync(request);
-                return response.ReasonPhrase.ToString();
+                return response.ReasonPhrase;
             }
             catch (Exception e)
             {
@@ -62,7 +62,7 @@ namespace AppAviationForm.Views
             var items = await GetFoundations(UserName1);
             try
             {
-                IEnumerable<Semat_PerssonVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<Semat_PerssonVM>>(items.ToString());
+                IEnumerable<Semat_PerssonVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<Semat_PerssonVM>>(items);
                 listView2.ItemsSource = product.ToList();
             }
             catch (Exception ex)

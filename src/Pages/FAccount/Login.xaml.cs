@@ -131,7 +131,7 @@ namespace AppAviationForm.Pages.FAccount
                 string json = JsonConvert.SerializeObject(NewRec);
                 HttpContent content =new StringContent(json, Encoding.UTF8, "application/json");
                 var client = new HttpClient();
-                HttpResponseMessage response = await client.PostAsync(string.Format(Url), content);
+                HttpResponseMessage response = await client.PostAsync(Url, content);
                 var contents = await response.Content.ReadAsStringAsync();
             }
             catch (Exception ex)

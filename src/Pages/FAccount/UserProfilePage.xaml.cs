@@ -55,7 +55,7 @@ namespace AppAviationForm.Pages.FAccount
 
             var response = await client.GetStringAsync(Url);
 
-            AspNetUsersVM user = JsonConvert.DeserializeObject<AspNetUsersVM>(response.ToString());
+            AspNetUsersVM user = JsonConvert.DeserializeObject<AspNetUsersVM>(response);
 
 
             if (user.ImageUrl != null)

@@ -50,7 +50,7 @@ namespace AppAviationForm.Pages.FMessage
                 var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter=IsService " + (IsService1 == true ? "ne" : "eq") + " null and substringof('" + safeName + "', FullName)");
                 try
                 {
-                    product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                    product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
                     // Clearing the source first makes the list rebind even when the new list holds
                     // the same items.
                     flowListView1.FlowItemsSource = null;
@@ -104,7 +104,7 @@ namespace AppAviationForm.Pages.FMessage
             var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", FilterSTR);
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
                 // ToList hands the view its own list, so later changes to product do not alter
                 // what is shown.
                 flowListView1.FlowItemsSource = product.ToList();
@@ -132,7 +132,7 @@ namespace AppAviationForm.Pages.FMessage
             var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter= Parent_id eq " + Parent_id);
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString());
+                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
                 flowListView1.FlowItemsSource = product.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
@@ -159,7 +159,7 @@ namespace AppAviationForm.Pages.FMessage
             {
                 // The fetched page is added after the rows already shown, and the command
                 // handler then binds product itself.
-                product.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items.ToString()));
+                product.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items));
                 flowListView1.FlowItemsSource = product.ToList();
             }
             catch (Exception e)

@@ -123,7 +123,7 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
                 foreach (var productitem in product)
                 {
                     productitem.BackColor = "White";
@@ -155,7 +155,7 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString());
+                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
                 flowListView1.FlowItemsSource = product.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
@@ -180,7 +180,7 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product.AddRange(JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items.ToString()));
+                product.AddRange(JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items));
                 flowListView1.FlowItemsSource = product.ToList();
             }
             catch (Exception e1)

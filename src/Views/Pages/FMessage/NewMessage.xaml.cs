@@ -62,15 +62,15 @@ namespace AppAviationForm.Views.Pages.FMessage
 
             try
             { 
-                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>((await GetMSGAhamiat()).ToString());
+                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>((await GetMSGAhamiat()));
 
                     MSGAhamiat.ItemsSource = items;
 
-                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>((await GetMSGTabaghe()).ToString());
+                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>((await GetMSGTabaghe()));
 
                     MSGTabaghe.ItemsSource = items2;
 
-                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>((await GetMSGArjah()).ToString());
+                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>((await GetMSGArjah()));
 
                     MSGArjah.ItemsSource = items3;
 
@@ -87,7 +87,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             try
             {
                 string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGAhamiats");
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -100,7 +100,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             try
             {
                 string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGTabaghes");
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -113,7 +113,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             try
             {
                 string response = await client.GetStringAsync("http://" + App.TargetUrl + "/api/MSGArjahs");
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -129,7 +129,7 @@ namespace AppAviationForm.Views.Pages.FMessage
                 var CompanyID = Xamarin.Forms.Application.Current.Properties["CompanyID"].ToString();
 
                 string response = client.GetStringAsync("http://" + App.TargetUrl + "/api/GetSemat_PerssonByCompany?CompanyID=" + CompanyID).Result;
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -211,7 +211,7 @@ namespace AppAviationForm.Views.Pages.FMessage
 
                 string FinalStr = "http://" + TargetIP + "/api/NewMessageMobile" + urlParameters;
                 var result = await client.PostAsync(FinalStr, null);
-                return result.ReasonPhrase.ToString();
+                return result.ReasonPhrase;
             }
             catch (Exception e1)
             {

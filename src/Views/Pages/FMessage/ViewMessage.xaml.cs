@@ -45,7 +45,7 @@ namespace AppAviationForm.Views.Pages.FMessage
 
                 string response = await client.GetStringAsync(FinalStr);
 
-                return response.ToString();
+                return response;
             }
             catch (Exception e1)
             {
@@ -108,7 +108,7 @@ namespace AppAviationForm.Views.Pages.FMessage
             string items = await GetFoundations(MessageID1,MessageLoopID1, TBLSematID, Semat_PerssonID);
             try { 
              
-                  var message = JsonConvert.DeserializeObject<MessageLoopVM>(items.ToString());
+                  var message = JsonConvert.DeserializeObject<MessageLoopVM>(items);
 
                     this.BindingContext = new ViewMessageModel(message);
 
