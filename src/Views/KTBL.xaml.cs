@@ -33,12 +33,12 @@ namespace AppAviationForm.Views
                 var Data = await GetFoundations(Convert.ToInt32(Semat_PerssonID1));
                 try
                 {
-                    IEnumerable<TBLSematVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(Data);
-                    foreach (TBLSematVM element in product)
+                    IEnumerable<TBLSematVM> folders = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(Data);
+                    foreach (TBLSematVM element in folders)
                     {
                         element.IconText = "http://" + TargetIP + "/Images/fontawesome/" + element.IconText;
                     }
-                    listy.FlowItemsSource = product.ToList();
+                    listy.FlowItemsSource = folders.ToList();
 
                 }
                 catch (Exception ex)

@@ -62,8 +62,8 @@ namespace AppAviationForm.Views
             var items = await GetFoundations(UserName1);
             try
             {
-                IEnumerable<Semat_PerssonVM> product = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<Semat_PerssonVM>>(items);
-                listView2.ItemsSource = product.ToList();
+                IEnumerable<Semat_PerssonVM> positions = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<Semat_PerssonVM>>(items);
+                listView2.ItemsSource = positions.ToList();
             }
             catch (Exception ex)
             {

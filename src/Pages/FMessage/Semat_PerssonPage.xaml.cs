@@ -15,7 +15,7 @@ namespace AppAviationForm.Pages.FMessage
     public partial class Semat_PerssonPage : ContentPage
     {
         GeneralCode GeneralCode = new GeneralCode();
-        List<Semat_Persson> product;
+        List<Semat_Persson> holders;
         bool IsLoadingInfinite = false;
         int cntpage = 1;
         Boolean? IsService1 = null;
@@ -30,8 +30,8 @@ namespace AppAviationForm.Pages.FMessage
             {
                 var item = e.Item as Semat_Persson;
                 {
-                    var idStr = item.Semat_PerssonID;
-                    await LoadDataParent(idStr);
+                    var id = item.Semat_PerssonID;
+                    await LoadDataParent(id);
                 }
             };
 
@@ -50,12 +50,12 @@ namespace AppAviationForm.Pages.FMessage
                 var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter=IsService " + (IsService1 == true ? "ne" : "eq") + " null and substringof('" + safeName + "', FullName)");
                 try
                 {
-                    product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
+                    holders = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
                     // Clearing the source first makes the list rebind even when the new list holds
                     // the same items.
                     flowListView1.FlowItemsSource = null;
-                    SearchGoodCategoryCount.Text = product.Count().ToString();
-                    flowListView1.FlowItemsSource = product.ToList();
+                    SearchGoodCategoryCount.Text = holders.Count().ToString();
+                    flowListView1.FlowItemsSource = holders.ToList();
                     Loading.IsVisible = false;
                     Loading.IsRunning = false;
                     Loading.IsEnabled = false;
@@ -71,7 +71,7 @@ namespace AppAviationForm.Pages.FMessage
             flowListView1.FlowLoadingCommand = new Command(async arg =>
             {
                 await LoadMoreAsync();
-                flowListView1.FlowItemsSource = product;
+                flowListView1.FlowItemsSource = holders;
             });
         }
          /// <summary>
@@ -104,10 +104,10 @@ namespace AppAviationForm.Pages.FMessage
             var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", FilterSTR);
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
-                // ToList hands the view its own list, so later changes to product do not alter
+                holders = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
+                // ToList hands the view its own list, so later changes to holders do not alter
                 // what is shown.
-                flowListView1.FlowItemsSource = product.ToList();
+                flowListView1.FlowItemsSource = holders.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
@@ -132,14 +132,14 @@ namespace AppAviationForm.Pages.FMessage
             var items = await GeneralCode.GetApiDataWithParamNumber("GoodCategories", "?$filter= Parent_id eq " + Parent_id);
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
-                flowListView1.FlowItemsSource = product.ToList();
+                holders = JsonConvert.DeserializeObject<List<Semat_Persson>>(items);
+                flowListView1.FlowItemsSource = holders.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
                 // Returns the number of children, or 0 when the call fails, so an empty category
                 // and a failed fetch look the same.
-                return product.Count();
+                return holders.Count();
             }
             catch (Exception e)
             {
@@ -158,9 +158,9 @@ namespace AppAviationForm.Pages.FMessage
             try
             {
                 // The fetched page is added after the rows already shown, and the command
-                // handler then binds product itself.
-                product.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items));
-                flowListView1.FlowItemsSource = product.ToList();
+                // handler then binds holders itself.
+                holders.AddRange(JsonConvert.DeserializeObject<List<Semat_Persson>>(items));
+                flowListView1.FlowItemsSource = holders.ToList();
             }
             catch (Exception e)
             {

@@ -18,7 +18,7 @@ namespace AppAviationForm.Pages.FMessage
 
         public int cntpage = 0;
 
-        List<Semat_PerssonVM> product;
+        List<Semat_PerssonVM> holders;
 
         string From1 = "";
         public Semat_PerssonPageM(string From)
@@ -123,14 +123,14 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
-                foreach (var productitem in product)
+                holders = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
+                foreach (var holder in holders)
                 {
-                    productitem.BackColor = "White";
-                    productitem.IsSelect = false;
+                    holder.BackColor = "White";
+                    holder.IsSelect = false;
                 }
 
-                flowListView1.FlowItemsSource = product.ToList();
+                flowListView1.FlowItemsSource = holders.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
@@ -155,13 +155,13 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
-                flowListView1.FlowItemsSource = product.ToList();
+                holders = JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items);
+                flowListView1.FlowItemsSource = holders.ToList();
                 Loading.IsVisible = false;
                 Loading.IsRunning = false;
                 Loading.IsEnabled = false;
 
-                return product.Count();
+                return holders.Count();
             }
             catch (Exception e1)
             {
@@ -180,8 +180,8 @@ namespace AppAviationForm.Pages.FMessage
 
             try
             {
-                product.AddRange(JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items));
-                flowListView1.FlowItemsSource = product.ToList();
+                holders.AddRange(JsonConvert.DeserializeObject<List<Semat_PerssonVM>>(items));
+                flowListView1.FlowItemsSource = holders.ToList();
             }
             catch (Exception e1)
             {
