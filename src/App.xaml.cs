@@ -23,21 +23,21 @@ namespace AppAviationForm
         public static bool IsSysAdmin = false;
         public static int? CompanyID = 0;
         public static int? RespondTypeID { get; set; }
-        public static System.String UserName = null;
-        public static System.String UserNF { get; set; }
-        public static System.String PIMGContentURL = null;
+        public static string UserName = null;
+        public static string UserNF { get; set; }
+        public static string PIMGContentURL = null;
 
         public static int? SLCSemat_PerssonID { get; set; }
 
-        public static System.String SendToID = "";
-        public static System.String SendTo = "";
-        public static System.String SendTo_CCID = "";
-        public static System.String SendTo_CC = "";
+        public static string SendToID = "";
+        public static string SendTo = "";
+        public static string SendTo_CCID = "";
+        public static string SendTo_CC = "";
 
-        public static System.String TargetUrl = "worktrack.example";
-        public static System.String TargetUrlH = "http";
-        public static System.String U_BarCode = "";
-        public static System.String T_BarCode = "";
+        public static string TargetUrl = "worktrack.example";
+        public static string TargetUrlH = "http";
+        public static string U_BarCode = "";
+        public static string T_BarCode = "";
 
         RootPage mPage;
         GeneralCode GeneralCode = new GeneralCode();
@@ -190,13 +190,13 @@ namespace AppAviationForm
             }
         }
 
-        async void SubmitUserLog(System.String token, System.String UserName)
+        async void SubmitUserLog(string token, string UserName)
         {
             try
             {
                 IDeviceInfo CurDevice = CrossDeviceInfo.Current;
-                System.String TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                System.String Url = TargetUrlH + "://" + TargetIP + "/api/UserLogs";
+                string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
+                string Url = TargetUrlH + "://" + TargetIP + "/api/UserLogs";
                 UserLog NewRec = new UserLog();
                 NewRec.CreatedDate = System.DateTime.Now;
                 NewRec.DeviceSerialNo = CurDevice.Id;

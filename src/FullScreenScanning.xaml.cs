@@ -93,7 +93,7 @@ namespace AppAviationForm
                 String FU_BarCode = App.U_BarCode.Substring(startIndex2, App.U_BarCode.Length - startIndex2);
                 String ReadBarCode = PostUserTask(App.UserName, FT_BarCode, FU_BarCode);
 
-                System.String Restxt = "خطا در ثبت";
+                string Restxt = "خطا در ثبت";
                 if (ReadBarCode != null && ReadBarCode.Contains("Start"))
                 {
                     Restxt = "فعالیت شروع شد";
@@ -111,7 +111,7 @@ namespace AppAviationForm
             }
         }
 
-        public String PostUserTask(System.String UserName, System.String T_BarCode, System.String U_BarCode)
+        public String PostUserTask(string UserName, string T_BarCode, string U_BarCode)
         {
             
                 using var client = new HttpClient();
