@@ -211,15 +211,15 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
                 // The "?&" leaves an empty first query pair, which the server has to tolerate.
-                string FilterStr = "?&$skip=" + p1 + "&$top=" + p2;
+                string FilterStr = "?&$skip=" + skip + "&$top=" + top;
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
                 return response;
             }
@@ -233,14 +233,14 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                string FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc";
+                string FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc";
                 // Sends the latitude and longitude keys empty, so the endpoint still receives both
                 // parameters without a location.
                 string LanLng = "&Latitude1=&Longitude1=";
@@ -257,8 +257,8 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
@@ -267,7 +267,7 @@ namespace AppAviationForm.Controls
                 // The ?? applies to the whole string, so a null OrderByType or OrderByField only
                 // leaves a trailing space or a missing field. It never removes the $orderby
                 // clause.
-                string FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=" + OrderByField + " " + OrderByType ?? "";
+                string FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=" + OrderByField + " " + OrderByType ?? "";
                 // Latitude and Longitude are appended unencoded, so they must already be URL-safe
                 // text.
                 string LanLng = "&Latitude1=" + Latitude + "&Longitude1=" + Longitude;
@@ -286,8 +286,8 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
@@ -298,14 +298,14 @@ namespace AppAviationForm.Controls
                 // An empty search drops the $filter clause, so every row is paged by newest id.
                 if (SearchString == null || SearchString == "")
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc";
                 }
                 else
                 {
                     // FilterType names the OData function, for example substringof, and it takes
                     // the search text first and the field second. FilterType and FieldName are
                     // inserted raw.
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc&$filter=" + FilterType + "('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc&$filter=" + FilterType + "('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
@@ -321,14 +321,14 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
             {
                 string TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                string FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc";
+                string FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc";
                 // This endpoint uses the CurLatitude and CurLongitude keys instead of Latitude1
                 // and Longitude1, again sent empty.
                 string LanLng = "&CurLatitude=&CurLongitude=";
@@ -346,8 +346,8 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
@@ -358,12 +358,12 @@ namespace AppAviationForm.Controls
 
                 if (SearchString == null || SearchString == "")
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc";
                 }
                 else
                 {
                     // The search always matches against FullName.
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', FullName)";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', FullName)";
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr+ LanLng);
@@ -382,8 +382,8 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
@@ -393,11 +393,11 @@ namespace AppAviationForm.Controls
                 string LanLng = "&CurLatitude=&CurLongitude=";
                 if (SearchString == null || SearchString == "")
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc";
                 }
                 else
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=id desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=id desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr + LanLng);
@@ -417,8 +417,8 @@ namespace AppAviationForm.Controls
             if (pageSize == null)
                 pageSize = App.pageSize;
 
-            string p1 = ((page - 1) * pageSize).ToString();
-            string p2 = pageSize.ToString();
+            string skip = ((page - 1) * pageSize).ToString();
+            string top = pageSize.ToString();
             using HttpClient client = new HttpClient();
 
             try
@@ -428,11 +428,11 @@ namespace AppAviationForm.Controls
 
                 if (SearchString == null || SearchString == "")
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=UserID desc";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=UserID desc";
                 }
                 else
                 {
-                    FilterStr = "?&$skip=" + p1 + "&$top=" + p2 + "&$orderby=UserID desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
+                    FilterStr = "?&$skip=" + skip + "&$top=" + top + "&$orderby=UserID desc&$filter=substringof('" + EscapeFilterValue(SearchString) + "', " + FieldName + ")";
                 }
 
                 var response = await client.GetStringAsync(App.TargetUrlH + "://" + TargetIP + "/api/" + TableName + FilterStr);
