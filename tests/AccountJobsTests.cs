@@ -4,7 +4,7 @@ using Xunit;
 
 namespace AppAviationForm.Tests
 {
-    // Jobs 1-6, 11-13, 19: start, welcome and update, login, forgot, settings, positions, scanning, profile, exit, push.
+    // Start, welcome and update, login, forgot, settings, positions, scanning, profile, exit, push.
     public class AccountJobsTests
     {
         static string Welcome(TestApp app)
