@@ -36,7 +36,7 @@ namespace AppAviationForm.Views
             };
         }
 
-        async void ClearCatch_Clicked(object sender, System.EventArgs e)
+        async void ClearCache_Clicked(object sender, System.EventArgs e)
         {
             bool answer = await DisplayAlert("پاک کردن catch?", "آیا Catch پاک شود", "بله", "خیر");
             if (answer)
