@@ -29,10 +29,8 @@ namespace AppAviationForm.Pages.FMessage
             flowListView1.FlowItemTapped += async (s, e) =>
             {
                 var item = e.Item as Semat_Persson;
-                {
-                    var id = item.Semat_PerssonID;
-                    await LoadDataParent(id);
-                }
+                var id = item.Semat_PerssonID;
+                await LoadDataParent(id);
             };
 
             SearchGoodCategory.TextChanged += async (sender, args) =>
