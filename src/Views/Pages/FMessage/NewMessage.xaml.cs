@@ -62,15 +62,15 @@ namespace AppAviationForm.Views.Pages.FMessage
 
             try
             { 
-                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>((await GetMSGAhamiat()));
+                    var items = JsonConvert.DeserializeObject<List<MSGAhamiat>>(await GetMSGAhamiat());
 
                     MSGAhamiat.ItemsSource = items;
 
-                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>((await GetMSGTabaghe()));
+                    var items2 = JsonConvert.DeserializeObject<List<MSGTabaghe>>(await GetMSGTabaghe());
 
                     MSGTabaghe.ItemsSource = items2;
 
-                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>((await GetMSGArjah()));
+                    var items3 = JsonConvert.DeserializeObject<List<MSGArjah>>(await GetMSGArjah());
 
                     MSGArjah.ItemsSource = items3;
 
