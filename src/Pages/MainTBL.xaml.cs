@@ -34,7 +34,7 @@ namespace AppAviationForm.Pages
                 Loading.IsEnabled = true;
                 Loading.IsRunning = true;
                 Loading.IsVisible = true;
-                var Datas = await GetFoundations(Semat_PerssonID1, TBLSematID1, 1, null);
+                var Datas = await GetFoundations(Semat_PerssonID, TBLSematID1, 1, null);
 
                 try
                 {

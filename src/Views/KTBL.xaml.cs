@@ -30,7 +30,7 @@ namespace AppAviationForm.Views
                 Loading.IsRunning = true;
                 Loading.IsVisible = true;
                 String TargetIP = Application.Current.Properties["TargetUrl"].ToString();
-                var Data = await GetFoundations(Convert.ToInt32(Semat_PerssonID1));
+                var Data = await GetFoundations(Semat_PerssonID);
                 try
                 {
                     IEnumerable<TBLSematVM> folders = Newtonsoft.Json.JsonConvert.DeserializeObject<IEnumerable<TBLSematVM>>(Data);
